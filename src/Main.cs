@@ -3383,7 +3383,7 @@ public class Main : MonoBehaviour
         UnityEngine.Random.InitState((int)DateTime.Now.Ticks);
 
         IncreaseTurnNo();
-        RefreshNextObject();
+        RefreshNextObject(true);
     }
 
     // 타일 오브젝트 정보 가져오기

@@ -148,11 +148,11 @@ public class QuestManager : MonoBehaviour {
 					}
 					else if( i == (int)QuestReward.EXCAVATOR_1 ) {
 						l_RetVal = LocalizationMgr.GetInstance().GetLocalizedText("Quest_Message_Complete") + LocalizationMgr.GetInstance().GetLocalizedText("InGameShop_Btn_Excavator") + " X 1";
-						UserInfoManager.GetInstance().SetNumofItem_Engineer(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Excavator + 1 );
+						UserInfoManager.GetInstance().SetNumofItem_Excavator(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Excavator + 1 );
 					}
 					else if( i == (int)QuestReward.MAGICIAN_1 ) {
 						l_RetVal = LocalizationMgr.GetInstance().GetLocalizedText("Quest_Message_Complete") + LocalizationMgr.GetInstance().GetLocalizedText("InGameShop_Btn_Magician") + " X 1";
-						UserInfoManager.GetInstance().SetNumofItem_Engineer(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Magician + 1 );
+						UserInfoManager.GetInstance().SetNumofItem_Magician(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Magician + 1 );
 					}
 					else if( i == (int)QuestReward.ENGINEER_2 ) {
 						l_RetVal = LocalizationMgr.GetInstance().GetLocalizedText("Quest_Message_Complete") + LocalizationMgr.GetInstance().GetLocalizedText("InGameShop_Btn_Engineer") + " X 2";
@@ -160,11 +160,11 @@ public class QuestManager : MonoBehaviour {
 					}
 					else if( i == (int)QuestReward.EXCAVATOR_2 ) {
 						l_RetVal = LocalizationMgr.GetInstance().GetLocalizedText("Quest_Message_Complete") + LocalizationMgr.GetInstance().GetLocalizedText("InGameShop_Btn_Excavator") + " X 2";
-						UserInfoManager.GetInstance().SetNumofItem_Engineer(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Excavator + 2 );
+						UserInfoManager.GetInstance().SetNumofItem_Excavator(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Excavator + 2 );
 					}
 					else if( i == (int)QuestReward.MAGICIAN_2 ) {
 						l_RetVal = LocalizationMgr.GetInstance().GetLocalizedText("Quest_Message_Complete") + LocalizationMgr.GetInstance().GetLocalizedText("InGameShop_Btn_Magician") + " X 2";
-						UserInfoManager.GetInstance().SetNumofItem_Engineer(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Magician + 2 );
+						UserInfoManager.GetInstance().SetNumofItem_Magician(UserInfoManager.GetInstance().GetUserInfo().NumofItem_Magician + 2 );
 					}
 
 					UserInfoManager.GetInstance().Save();

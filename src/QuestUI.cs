@@ -490,7 +490,7 @@ public class QuestUI : MonoBehaviour {
 
 	public void RequestQuestCheck_StageClear() {
 		QuestCheckResult Result = QuestManager.GetInstance().RequestQuestCheck(QuestType.STAGE_CLEAR);
-		if (Result == QuestCheckResult.NONE) { return; }
+		if (Result == QuestCheckResult.NOT_CURRENT_QUEST) { return; }
 
 		// 애니메이션 개시
 		LaunchQuestMovingObj( m_Img_QuestObjective.transform.position );
@@ -504,7 +504,7 @@ public class QuestUI : MonoBehaviour {
 	public void RequestQuestCheck(QuestType	p_QuestType, Vector3 p_ActionStartPosition, bool p_NeedToCoordConvert = true) {
 		if (m_QuestCompleteStatus == QuestCompleteStatus.NULL) {
 			QuestCheckResult Result = QuestManager.GetInstance().RequestQuestCheck(p_QuestType);
-			if (Result == QuestCheckResult.NONE) { return; }
+			if (Result == QuestCheckResult.NOT_CURRENT_QUEST) { return; }
 
 			Vector3 RealActionStartPosition = p_ActionStartPosition;
 			if (p_NeedToCoordConvert) {	// 월드 좌표에서 왔을 때에는 화면 좌표로 변환해줘야 한다

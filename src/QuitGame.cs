@@ -10,7 +10,7 @@ public class QuitGame : MonoBehaviour {
     public Text Caption;
 
     // Use this for initialization
-    void AWake () {
+    void Awake () {
         Caption.text = "QUIT GAME?";
 	}
 

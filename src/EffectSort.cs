@@ -1,0 +1,14 @@
+/*
+ * On-tile effects that Main.DisplayEffect plays.
+ */
+public enum EffectSort
+{
+    DESTROY_OBJ,
+    DISTRUPTER_DESTROY_DESERT,
+    DISTRUPTER_DESTROY_FLOOD,
+    DISTRUPTER_DESTROY_GHOST,
+    DEVTILE_CRUSH_STONE,
+    DEVTILE_CRUSH_STEEL,
+    DEVTILE_CRUSH_WASTELAND,
+    DISTRUPTER_CREATING,
+}

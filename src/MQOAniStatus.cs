@@ -1,0 +1,8 @@
+/*
+ * State of a quest moving object (QuestUI).
+ */
+public enum MQOAniStatus
+{
+    NULL,
+    MOVING,
+}

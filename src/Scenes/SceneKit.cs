@@ -1,0 +1,91 @@
+/*
+ * What the scene builders share: they lay out in code the objects, components and inspector links
+ * that the editor keeps in a scene file. Art is a blank sprite named after what it shows.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+static class SceneKit
+{
+    static readonly Dictionary<string, Sprite> s_Blank = new Dictionary<string, Sprite>();
+
+    public static Sprite Blank(string p_Name)
+    {
+        Sprite l_Sprite;
+        if (!s_Blank.TryGetValue(p_Name, out l_Sprite))
+            s_Blank[p_Name] = l_Sprite = new Sprite(p_Name, 100, 100);
+        return l_Sprite;
+    }
+
+    public static GameObject Node(string p_Name, Transform p_Parent = null, bool p_Active = true)
+    {
+        GameObject l_Obj = new GameObject(p_Name, typeof(RectTransform));
+        if (p_Parent != null) l_Obj.transform.SetParent(p_Parent, false);
+        l_Obj.SetActive(p_Active);
+        return l_Obj;
+    }
+
+    public static T Add<T>(string p_Name, Transform p_Parent = null, bool p_Active = true) where T : Component
+    {
+        return Node(p_Name, p_Parent, p_Active).AddComponent<T>();
+    }
+
+    public static Text Label(string p_Name, Transform p_Parent, string p_Text = "")
+    {
+        Text l_Text = Add<Text>(p_Name, p_Parent);
+        l_Text.text = p_Text;
+        return l_Text;
+    }
+
+    public static Image Picture(string p_Name, Transform p_Parent, string p_Sprite = null)
+    {
+        Image l_Image = Add<Image>(p_Name, p_Parent);
+        l_Image.sprite = p_Sprite == null ? null : Blank(p_Sprite);
+        l_Image.rectTransform.sizeDelta = new Vector2(100, 100);
+        return l_Image;
+    }
+
+    public static Button Btn(string p_Name, Transform p_Parent, UnityAction p_OnClick)
+    {
+        Button l_Btn = Add<Button>(p_Name, p_Parent);
+        l_Btn.gameObject.AddComponent<Image>();
+        if (p_OnClick != null) l_Btn.onClick.AddListener(p_OnClick);
+        return l_Btn;
+    }
+
+    public static Toggle Switch(string p_Name, Transform p_Parent, UnityAction<bool> p_OnChange)
+    {
+        Toggle l_Toggle = Add<Toggle>(p_Name, p_Parent);
+        l_Toggle.onValueChanged.AddListener(p_OnChange);
+        return l_Toggle;
+    }
+
+    // The message box of every menu scene: a board with its text and OK, Yes and No buttons.
+    public static Pnl_Message MessagePanel(Transform p_Parent)
+    {
+        Pnl_Message l_Pnl = Add<Pnl_Message>("Pnl_Message", p_Parent);
+        l_Pnl.m_MessageBoard = Node("MessageBoard", l_Pnl.transform);
+        l_Pnl.m_Text_Message = Label("Text_Message", l_Pnl.m_MessageBoard.transform);
+        l_Pnl.m_Btn_Ok = Btn("Btn_Ok", l_Pnl.m_MessageBoard.transform, l_Pnl.OnClickOk);
+        l_Pnl.m_Btn_Yes = Btn("Btn_Yes", l_Pnl.m_MessageBoard.transform, l_Pnl.OnClickYes);
+        l_Pnl.m_Btn_No = Btn("Btn_No", l_Pnl.m_MessageBoard.transform, l_Pnl.OnClickNo);
+        return l_Pnl;
+    }
+
+    // The full-screen fader, transparent until a fade starts.
+    public static FadeOutIn FadePanel(Transform p_Parent)
+    {
+        FadeOutIn l_Fade = Add<FadeOutIn>("Pnl_FadeOutIn", p_Parent);
+        l_Fade.gameObject.AddComponent<Image>().color = new Color(0, 0, 0, 0);
+        return l_Fade;
+    }
+
+    public static Animator Anim(GameObject p_Obj, params string[] p_States)
+    {
+        Animator l_Anim = p_Obj.AddComponent<Animator>();
+        foreach (string l_State in p_States) l_Anim.AddState(l_State, 30);
+        return l_Anim;
+    }
+}

@@ -45,8 +45,8 @@ namespace Host
                     UnityEngine.Player.MouseUp(Number(w[1]), Number(w[2]));
                     break;
                 case "back": UnityEngine.Player.Back(); break;
-                case "pause": UnityEngine.Player.Pause(true); UnityEngine.Player.Frame(); break;
-                case "resume": UnityEngine.Player.Pause(false); UnityEngine.Player.Frame(); break;
+                case "pause": UnityEngine.Player.Pause(true); break;
+                case "resume": UnityEngine.Player.Pause(false); break;
                 case "show": Show(w.Length > 1 ? Arg(w) : null); break;
                 case "quit": return false;
                 default: m_Output("unknown command: " + w[0]); break;
@@ -74,7 +74,6 @@ namespace Host
             if (!s.interactable) { m_Output(name + " is not interactable"); return; }
             if (s is Toggle t) t.isOn = !t.isOn;
             else if (s is Button b) b.onClick.Invoke();
-            UnityEngine.Player.Frame();
         }
 
         void Pointer(string name, bool down)
@@ -86,7 +85,6 @@ namespace Host
                 if (down && c is IPointerDownHandler d) d.OnPointerDown(new PointerEventData());
                 if (!down && c is IPointerUpHandler u) u.OnPointerUp(new PointerEventData());
             }
-            UnityEngine.Player.Frame();
         }
 
         // Prints the active objects under NAME (or every root): name, text, picture, button state,

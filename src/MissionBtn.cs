@@ -106,9 +106,9 @@ public class MissionBtn : MonoBehaviour
     /// <param name="p_MissionIndex"></param>
     public void UpdateBtn(int p_MissionIndex)
     {
-        // Only indexes above the stage count hide the button, so an index equal to the count is
-        // still shown.
-        if(p_MissionIndex > StageFileLoader.GetInstance().GetStageCount())
+        // Stage indexes run from 0 to the stage count - 1, so indexes from the count on hide the
+        // button.
+        if(p_MissionIndex >= StageFileLoader.GetInstance().GetStageCount())
         {
             gameObject.SetActive(false);
         }

@@ -195,6 +195,8 @@ public class UserInfoManager : MonoBehaviour {
     {
         m_UserInfo.LastDailyLoginDate = DateTime.Now.Date;
         m_UserInfo.DailyLoginNum++;
+        // Kept at once: its caller saves nothing, and the bonus must not come twice a day.
+        Save();
     }
 
     //-------------------------------------------------------
@@ -287,5 +289,7 @@ public class UserInfoManager : MonoBehaviour {
         m_UserInfo.QuestSerial++;
         m_UserInfo.QuestType = p_QuestType;
         m_UserInfo.QuestQuantity = 0;
+        // Kept at once: its caller, QuestManager.SetupNewQuest, saves nothing.
+        Save();
     }
 }

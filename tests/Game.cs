@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using Host;
 using Xunit;
@@ -24,7 +25,17 @@ static class Game
         Environment.SetEnvironmentVariable("LANG", lang);
         Environment.SetEnvironmentVariable("GAME_DATA_SERVER", server ? DataServer : null);
         Log.Clear();
+        NewProcess();
         return new GamePlayer(Log.Add);
+    }
+
+    // A launch is a new process: the ad SDK's rewarded-video singleton starts anew (each launch's
+    // AdsManager subscribes to it) and the player is signed out.
+    static void NewProcess()
+    {
+        typeof(GoogleMobileAds.Api.RewardBasedVideoAd).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic)
+            .SetValue(null, Activator.CreateInstance(typeof(GoogleMobileAds.Api.RewardBasedVideoAd), true));
+        GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
     }
 
     // Runs the commands, one a line.

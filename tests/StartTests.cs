@@ -1,0 +1,50 @@
+using System.IO;
+using Host;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void OfflineStartShowsTheStartButtonInThePlayersLanguageAndLoadsTheMenu()
+    {
+        GamePlayer l_Player = Game.Launch(lang: "ko_KR.UTF-8");
+        l_Player.Play("wait 6");
+        Assert.True(Game.Logged("Error, version file problem"));
+        Assert.Contains("Btn_Start", l_Player.Show("Canvas"));
+        Assert.Contains("\"" + LocalizationMgr.GetInstance().GetLocalizedText("Start_Start_Game") + "\"", l_Player.Show("Text_Loading"));
+        Assert.Equal(1, UserInfoManager.GetInstance().GetUserInfo().SelectedLanguageIndex);
+
+        l_Player.Play("tap Btn_Start\nwait 3");
+        Assert.True(Game.Logged("[Scene] MainMenu loaded"));
+    }
+
+    [Fact]
+    public void FirstStartDownloadsTheUpdateAndTheNextFindsItCurrent()
+    {
+        Game.Launch(server: true).Play("wait 6");
+        Assert.True(Game.Logged("Launguage bundle download success"));
+        Assert.True(Game.Logged("Stagedata bundle download success"));
+        Assert.True(File.Exists(Path.Combine(Game.SaveDir, "Assets/Donwloads/languagepack.bundle")));
+        Assert.True(LocalizationMgr.GetInstance().CheckLanguageSupported(2));
+
+        Game.Launch(fresh: false, server: true).Play("wait 6");
+        Assert.True(Game.Logged("New version : 1"));
+        Assert.False(Game.Logged("BundleDownloader - start"));
+    }
+
+    [Fact]
+    public void KoreanFirstStartAsksForTheTermsUntilBothAreConfirmed()
+    {
+        GamePlayer l_Player = Game.Launch(lang: "ko_KR.UTF-8");
+        l_Player.Play("wait 6\ntap Btn_PrivacyStatementLink\ntap Btn_PrivacyStatementConfirm");
+        Assert.True(Game.Logged("[OpenURL] http://policy.publisher.example/policy/privacy_ko.html"));
+        Assert.Contains("Pnl_Terms", l_Player.Show("Canvas"));
+
+        l_Player.Play("tap Btn_TermOfUseConfirm");
+        Assert.DoesNotContain("Pnl_Terms", l_Player.Show("Canvas"));
+
+        l_Player = Game.Launch(fresh: false, lang: "ko_KR.UTF-8");
+        l_Player.Play("wait 6");
+        Assert.DoesNotContain("Pnl_Terms", l_Player.Show("Canvas"));
+    }
+}

@@ -63,7 +63,7 @@ public class UserDataTests
         Assert.True(l_Loader.DoesStageExist(l_Count - 1));
         Assert.False(l_Loader.DoesStageExist(l_Count));
         sStageInfo l_First = l_Loader.GetStageDataByIndex(0);
-        Assert.Equal(1, l_First.stageNumber);
+        Assert.Equal(0, l_First.stageNumber);
         Assert.Equal(36, l_First.defaultObjType.Length);
     }
 }

@@ -120,34 +120,8 @@ static class InGameUISceneBuilder
         At(Btn("Btn_QuitStage", l_Ui, l_Mgr.OnBtnQuitStage).transform, 260, -590);
 
         // Quest board.
-        QuestUI l_Quest = Add<QuestUI>("QuestUI", l_Ui);
+        QuestUI l_Quest = QuestBoard(l_Ui);
         At(l_Quest.transform, 0, -490);
-        l_Quest.m_Img_QuestObjective = Picture("Img_QuestObjective", l_Quest.transform, "QuestObjective");
-        l_Quest.m_Text_QuestObjective = Label("Text_QuestObjective", l_Quest.transform);
-        l_Quest.m_Img_QuestGauge = Picture("Img_QuestGauge", l_Quest.transform, "QuestGauge");
-        l_Quest.m_Img_QuestGauge.rectTransform.sizeDelta = new Vector2(150, 20);
-        l_Quest.m_Text_QuestGauge = Label("Text_QuestGauge", l_Quest.transform);
-        Btn("Btn_QuestHelp", l_Quest.transform, l_Quest.OnButtonQuestHelp);
-        l_Quest.m_Pnl_QuestHelp = Node("Pnl_QuestHelp", l_Quest.transform);
-        l_Quest.m_Text_QuestHelp_Basic = Label("Text_QuestHelp_Basic", l_Quest.m_Pnl_QuestHelp.transform);
-        l_Quest.m_Text_QuestHelp_Specific = Label("Text_QuestHelp_Specific", l_Quest.m_Pnl_QuestHelp.transform);
-        l_Quest.m_Pnl_QuestHelp_ObjMerge = Node("Pnl_QuestHelp_ObjMerge", l_Quest.m_Pnl_QuestHelp.transform);
-        l_Quest.m_Img_ObjMerge_Sub = Picture("Img_ObjMerge_Sub", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
-        l_Quest.m_Text_ObjMerge_Multiple = Label("Text_ObjMerge_Multiple", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
-        l_Quest.m_Img_ObjMerge_Result = Picture("Img_ObjMerge_Result", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
-        Btn("Btn_CloseQuestHelp", l_Quest.m_Pnl_QuestHelp.transform, l_Quest.ClosePnlQuestHelp);
-        GameObject l_Complete = Node("QuestComplete", l_Quest.transform);
-        l_Quest.m_Img_QuestComplete_Gauge = Picture("Img_QuestComplete_Gauge", l_Complete.transform, "QuestCompleteGauge").gameObject;
-        l_Quest.m_Img_QuestComplete_Gauge.SetActive(false);
-        l_Quest.m_Img_QuestComplete_Effect = Picture("Img_QuestComplete_Effect", l_Complete.transform, "QuestCompleteEffect").gameObject;
-        l_Quest.m_Img_QuestComplete_Effect.AddComponent<Animator>().AddState("COMPLETE", 100).behaviours = new StateMachineBehaviour[] { new QuestCompleteEffectScript() };
-        l_Quest.m_Img_QuestComplete_Effect.SetActive(false);
-        l_Quest.m_Img_MovingQuestObj = new Image[4];
-        for (int i = 0; i < 4; i++)
-        {
-            l_Quest.m_Img_MovingQuestObj[i] = Picture("Img_MovingQuestObj" + i, l_Ui);
-            l_Quest.m_Img_MovingQuestObj[i].gameObject.SetActive(false);
-        }
         l_Mgr.m_QuestUI = l_Quest;
 
         // The rewarded-ad banner: it opens the shop with the gold shop on top.
@@ -224,19 +198,7 @@ static class InGameUISceneBuilder
         l_Shop.m_Img_NextObjsBack = l_NextObjsBack;
 
         // Gold shop: six gold packs and a rewarded ad.
-        Pnl_GoldShop l_GoldShop = Add<Pnl_GoldShop>("Pnl_GoldShop", l_Shop.transform, false);
-        l_GoldShop.gameObject.AddComponent<Image>();
-        l_GoldShop.m_Text_BtnBuy = new Text[6];
-        for (int i = 0; i < 6; i++)
-        {
-            int l_Serial = i;
-            l_GoldShop.m_Text_BtnBuy[i] = Label("Text_BuyGold" + i, Btn("Btn_BuyGold" + i, l_GoldShop.transform, () => l_GoldShop.BuyGold(l_Serial)).transform);
-        }
-        l_GoldShop.m_Btn_SeeAd = Btn("Btn_SeeAd", l_GoldShop.transform, l_GoldShop.SeeAd);
-        l_GoldShop.m_Text_BtnSeeAd = Label("Text_Btn_SeeAd", l_GoldShop.m_Btn_SeeAd.transform);
-        l_GoldShop.m_Text_AdReward = Label("Text_AdReward", l_GoldShop.transform);
-        Btn("Btn_CloseGoldShop", l_GoldShop.transform, l_GoldShop.OnClickClose);
-        l_Shop.m_Panel_GoldShop = l_GoldShop;
+        l_Shop.m_Panel_GoldShop = GoldShop(l_Shop.transform, false);
 
         // Options: sound toggles (checked = off) and confirm.
         PanelOptionInGame l_Option = Add<PanelOptionInGame>("PanelOptionInGame", l_Ui);

@@ -51,7 +51,7 @@ static class MainMenuSceneBuilder
         l_Scroll.totalCount = NUMOF_STAGE_CELLS;
         l_Menu.m_StageScroll = l_Scroll;
 
-        l_Menu.m_QuestUI = QuestBar(l_Canvas.transform);
+        l_Menu.m_QuestUI = QuestBoard(l_Canvas.transform);
 
         // Option object (always active) and its panels
         Option l_Option = Add<Option>("Option", l_Canvas.transform);
@@ -93,41 +93,6 @@ static class MainMenuSceneBuilder
         return l_Btn.gameObject;
     }
 
-    // The quest bar; the complete effect sits two levels under QuestUI (QuestCompleteEffectScript).
-    static QuestUI QuestBar(Transform p_Parent)
-    {
-        QuestUI l_Quest = Add<QuestUI>("QuestUI", p_Parent);
-        Transform l_Bar = Node("QuestBar", l_Quest.transform).transform;
-        l_Quest.m_Text_QuestObjective = Label("Text_QuestObjective", l_Bar);
-        l_Quest.m_Img_QuestObjective = Picture("Img_QuestObjective", l_Bar);
-        l_Quest.m_Img_QuestGauge = Picture("Img_QuestGauge", l_Bar, "QuestGauge");
-        l_Quest.m_Img_QuestGauge.rectTransform.sizeDelta = new Vector2(300, 30);
-        l_Quest.m_Text_QuestGauge = Label("Text_QuestGauge", l_Bar);
-        l_Quest.m_Img_QuestComplete_Gauge = Picture("Img_QuestComplete_Gauge", l_Bar, "QuestCompleteGauge").gameObject;
-        l_Quest.m_Img_QuestComplete_Gauge.SetActive(false);
-        l_Quest.m_Img_QuestComplete_Effect = Picture("Img_QuestComplete_Effect", l_Bar, "QuestCompleteEffect").gameObject;
-        l_Quest.m_Img_QuestComplete_Effect.SetActive(false);
-        Animator l_Effect = l_Quest.m_Img_QuestComplete_Effect.AddComponent<Animator>();
-        l_Effect.AddState("COMPLETE", 100).behaviours = new StateMachineBehaviour[] { new QuestCompleteEffectScript() };
-        Btn("Btn_QuestHelp", l_Bar, l_Quest.OnButtonQuestHelp);
-
-        l_Quest.m_Pnl_QuestHelp = Node("Pnl_QuestHelp", l_Quest.transform, false);
-        l_Quest.m_Text_QuestHelp_Basic = Label("Text_QuestHelp_Basic", l_Quest.m_Pnl_QuestHelp.transform);
-        l_Quest.m_Text_QuestHelp_Specific = Label("Text_QuestHelp_Specific", l_Quest.m_Pnl_QuestHelp.transform);
-        l_Quest.m_Pnl_QuestHelp_ObjMerge = Node("Pnl_QuestHelp_ObjMerge", l_Quest.m_Pnl_QuestHelp.transform);
-        l_Quest.m_Img_ObjMerge_Sub = Picture("Img_ObjMerge_Sub", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
-        l_Quest.m_Text_ObjMerge_Multiple = Label("Text_ObjMerge_Multiple", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
-        l_Quest.m_Img_ObjMerge_Result = Picture("Img_ObjMerge_Result", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
-
-        l_Quest.m_Img_MovingQuestObj = new Image[4];
-        for (int i = 0; i < 4; i++)
-        {
-            l_Quest.m_Img_MovingQuestObj[i] = Picture("Img_MovingQuestObj_" + i, l_Quest.transform);
-            l_Quest.m_Img_MovingQuestObj[i].gameObject.SetActive(false);
-        }
-        return l_Quest;
-    }
-
     // The option board: sound and push switches (on = off), the login switch and the links.
     static void OptionPanel(Option p_Option)
     {
@@ -161,24 +126,6 @@ static class MainMenuSceneBuilder
         Btn("Btn_LanguageOK", l_Lang.transform, l_Lang.OnConfirm);
         Btn("Btn_LanguageClose", l_Lang.transform, l_Lang.ClosePanel);
         return l_Lang.gameObject;
-    }
-
-    // Six gold packs (Purchaser items 0..5), the ad for gold and close.
-    static Pnl_GoldShop GoldShop(Transform p_Parent)
-    {
-        Pnl_GoldShop l_Shop = Add<Pnl_GoldShop>("Pnl_GoldShop", p_Parent);
-        l_Shop.m_Text_BtnBuy = new Text[6];
-        for (int i = 0; i < 6; i++)
-        {
-            int l_Serial = i;
-            Button l_Btn = Btn("Btn_BuyGold_" + i, l_Shop.transform, () => l_Shop.BuyGold(l_Serial));
-            l_Shop.m_Text_BtnBuy[i] = Label("Text_BtnBuy", l_Btn.transform);
-        }
-        l_Shop.m_Btn_SeeAd = Btn("Btn_SeeAd", l_Shop.transform, l_Shop.SeeAd);
-        l_Shop.m_Text_BtnSeeAd = Label("Text_BtnSeeAd", l_Shop.m_Btn_SeeAd.transform);
-        l_Shop.m_Text_AdReward = Label("Text_AdReward", l_Shop.transform);
-        Btn("Btn_GoldShopClose", l_Shop.transform, l_Shop.OnClickClose);
-        return l_Shop;
     }
 
     // The board slides in (OPEN) and out (CLOSE); the behaviours report to Pnl_TodayBonus, its parent.

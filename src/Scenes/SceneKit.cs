@@ -88,4 +88,59 @@ static class SceneKit
         foreach (string l_State in p_States) l_Anim.AddState(l_State, 30);
         return l_Anim;
     }
+
+    // The quest bar of the menu and the stage; the complete effect sits two levels under QuestUI
+    // (QuestCompleteEffectScript).
+    public static QuestUI QuestBoard(Transform p_Parent)
+    {
+        QuestUI l_Quest = Add<QuestUI>("QuestUI", p_Parent);
+        Transform l_Bar = Node("QuestBar", l_Quest.transform).transform;
+        l_Quest.m_Text_QuestObjective = Label("Text_QuestObjective", l_Bar);
+        l_Quest.m_Img_QuestObjective = Picture("Img_QuestObjective", l_Bar);
+        l_Quest.m_Img_QuestGauge = Picture("Img_QuestGauge", l_Bar, "QuestGauge");
+        l_Quest.m_Img_QuestGauge.rectTransform.sizeDelta = new Vector2(300, 30);
+        l_Quest.m_Text_QuestGauge = Label("Text_QuestGauge", l_Bar);
+        l_Quest.m_Img_QuestComplete_Gauge = Picture("Img_QuestComplete_Gauge", l_Bar, "QuestCompleteGauge").gameObject;
+        l_Quest.m_Img_QuestComplete_Gauge.SetActive(false);
+        l_Quest.m_Img_QuestComplete_Effect = Picture("Img_QuestComplete_Effect", l_Bar, "QuestCompleteEffect").gameObject;
+        l_Quest.m_Img_QuestComplete_Effect.SetActive(false);
+        Animator l_Effect = l_Quest.m_Img_QuestComplete_Effect.AddComponent<Animator>();
+        l_Effect.AddState("COMPLETE", 100).behaviours = new StateMachineBehaviour[] { new QuestCompleteEffectScript() };
+        Btn("Btn_QuestHelp", l_Bar, l_Quest.OnButtonQuestHelp);
+
+        l_Quest.m_Pnl_QuestHelp = Node("Pnl_QuestHelp", l_Quest.transform, false);
+        l_Quest.m_Text_QuestHelp_Basic = Label("Text_QuestHelp_Basic", l_Quest.m_Pnl_QuestHelp.transform);
+        l_Quest.m_Text_QuestHelp_Specific = Label("Text_QuestHelp_Specific", l_Quest.m_Pnl_QuestHelp.transform);
+        l_Quest.m_Pnl_QuestHelp_ObjMerge = Node("Pnl_QuestHelp_ObjMerge", l_Quest.m_Pnl_QuestHelp.transform);
+        l_Quest.m_Img_ObjMerge_Sub = Picture("Img_ObjMerge_Sub", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
+        l_Quest.m_Text_ObjMerge_Multiple = Label("Text_ObjMerge_Multiple", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
+        l_Quest.m_Img_ObjMerge_Result = Picture("Img_ObjMerge_Result", l_Quest.m_Pnl_QuestHelp_ObjMerge.transform);
+        Btn("Btn_CloseQuestHelp", l_Quest.m_Pnl_QuestHelp.transform, l_Quest.ClosePnlQuestHelp);
+
+        l_Quest.m_Img_MovingQuestObj = new Image[4];
+        for (int i = 0; i < 4; i++)
+        {
+            l_Quest.m_Img_MovingQuestObj[i] = Picture("Img_MovingQuestObj_" + i, l_Quest.transform);
+            l_Quest.m_Img_MovingQuestObj[i].gameObject.SetActive(false);
+        }
+        return l_Quest;
+    }
+
+    // The gold shop of the menu and the stage: six gold packs (Purchaser items 0..5), the ad for gold and close.
+    public static Pnl_GoldShop GoldShop(Transform p_Parent, bool p_Active = true)
+    {
+        Pnl_GoldShop l_Shop = Add<Pnl_GoldShop>("Pnl_GoldShop", p_Parent, p_Active);
+        l_Shop.m_Text_BtnBuy = new Text[6];
+        for (int i = 0; i < 6; i++)
+        {
+            int l_Serial = i;
+            Button l_Btn = Btn("Btn_BuyGold_" + i, l_Shop.transform, () => l_Shop.BuyGold(l_Serial));
+            l_Shop.m_Text_BtnBuy[i] = Label("Text_BtnBuy", l_Btn.transform);
+        }
+        l_Shop.m_Btn_SeeAd = Btn("Btn_SeeAd", l_Shop.transform, l_Shop.SeeAd);
+        l_Shop.m_Text_BtnSeeAd = Label("Text_BtnSeeAd", l_Shop.m_Btn_SeeAd.transform);
+        l_Shop.m_Text_AdReward = Label("Text_AdReward", l_Shop.transform);
+        Btn("Btn_GoldShopClose", l_Shop.transform, l_Shop.OnClickClose);
+        return l_Shop;
+    }
 }

@@ -1,8 +1,9 @@
 /*
  * Stand-in for Unity's Animator: a trigger enters the state of that name (in each layer that has
  * one); a state lasts the frames its scene builder gives it (0: until the next trigger), then
- * the layer goes back to its "Idle" state. Leaving a state sends the state's animation events
- * (method names) to the animator's object and calls OnStateExit of its StateMachineBehaviours.
+ * the layer goes back to its "Idle" state, sending the state's animation events (method names)
+ * to the animator's object. Leaving a state, at its end or cut short by a trigger, calls
+ * OnStateExit of its StateMachineBehaviours.
  * A disabled animator does not advance.
  */
 using System.Collections.Generic;
@@ -77,12 +78,13 @@ namespace UnityEngine
             AnimatorState old = m_Current[layer];
             m_Current[layer] = s;
             m_Frame[layer] = 0;
-            if (old != null && old != s) Leave(layer, old);
+            if (old != null && old != s) Leave(layer, old, false);
         }
 
-        void Leave(int layer, AnimatorState s)
+        void Leave(int layer, AnimatorState s, bool ended)
         {
-            foreach (string e in s.events) gameObject.SendMessage(e, SendMessageOptions.DontRequireReceiver);
+            if (ended)
+                foreach (string e in s.events) gameObject.SendMessage(e, SendMessageOptions.DontRequireReceiver);
             var info = new AnimatorStateInfo { m_Name = s.name, m_Tag = s.tag };
             foreach (StateMachineBehaviour b in s.behaviours) b.OnStateExit(this, info, layer);
         }
@@ -97,7 +99,7 @@ namespace UnityEngine
                 foreach (AnimatorState idle in m_States)
                     if (idle.layer == layer && idle.name == "Idle") m_Current[layer] = idle;
                 m_Frame[layer] = 0;
-                Leave(layer, s);
+                Leave(layer, s, true);
                 if (!enabled || m_Destroyed) return;
             }
         }

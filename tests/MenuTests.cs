@@ -22,7 +22,7 @@ public class MenuTests
         Assert.Contains("<MainTheme playing>", l_Screen);
         Assert.Contains("Text_Gold \"0\"", l_Screen);
         Assert.Contains("MissionBtn_0 [level_button]", l_Screen);
-        Assert.Contains("MissionBtn_1 [Stage_panel_01_blind] (not interactable)", l_Screen);
+        Assert.Contains("MissionBtn_1 (not interactable) [Stage_panel_01_blind]", l_Screen);
     }
 
     [Fact]

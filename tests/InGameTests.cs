@@ -50,14 +50,43 @@ public class InGameTests
 
     static void Dump(string p_Tag, string p_Text) { File.AppendAllText("/tmp/igt/log.txt", "##### " + p_Tag + "\n" + p_Text + "\n"); }
 
+    static void Step(GamePlayer p, string tag, string cmds) { p.Play(cmds); Dump(tag, p.Show("InGameUIMgr") + "\n" + p.Show("InGamePlay")); }
+
     [Fact]
-    public void X1()
+    public void X7()
     {
-        GamePlayer l_Player = ToStage(0);
-        l_Player.Play(Touch(21, 14, 13, 20, 22, 16));
-        Dump("T1 before last", l_Player.Show("InGameUIMgr"));
-        l_Player.Play("touch 312 648");
-        for (int i = 0; i < 8; i++) { l_Player.Play("wait 1"); Dump("T1 +" + (i+1), l_Player.Show("InGameUIMgr") + "\n" + l_Player.Show("Tiles")); }
-        Dump("user", User.CurrentStageIndex + " " + string.Join(",", User.StageClearInfo) + " gold " + User.NumofGold);
+        GamePlayer p = ToStage(6);
+        Step(p, "T7 start", "");
+        Step(p, "T7 9", Touch(9));
+        Step(p, "T7 26", Touch(26));
+        p.Play("press Btn_ShowTile");
+        Dump("alpha", UnityEngine.GameObject.Find("Tile_26").GetComponent<UnityEngine.SpriteRenderer>().color.a + " " + UnityEngine.GameObject.Find("Tile_20").GetComponent<UnityEngine.SpriteRenderer>().color.a);
+        p.Play("release Btn_ShowTile");
+        Dump("alpha", UnityEngine.GameObject.Find("Tile_26").GetComponent<UnityEngine.SpriteRenderer>().color.a + "");
+    }
+    [Fact]
+    public void X8()
+    {
+        GamePlayer p = ToStage(7);
+        Step(p, "T8 start", "");
+        Step(p, "T8 20", Touch(20));
+        Step(p, "T8 15", Touch(15));
+    }
+    [Fact]
+    public void X9()
+    {
+        GamePlayer p = ToStage(8);
+        Step(p, "T9 start", "");
+        Step(p, "T9 8", Touch(8));
+        Step(p, "T9 27", Touch(27));
+    }
+    [Fact]
+    public void X10()
+    {
+        GamePlayer p = ToStage(9);
+        Step(p, "T10 start", "");
+        Step(p, "T10 16 15 28", Touch(16, 15, 28));
+        Step(p, "T10 27", Touch(27));
+        Step(p, "T10 19", Touch(19));
     }
 }

@@ -57,8 +57,6 @@ namespace UnityEngine
             return s;
         }
 
-        public string CurrentStateName(int layer) { return m_Current[layer] == null ? "" : m_Current[layer].name; }
-
         public int GetLayerIndex(string layerName) { return System.Array.IndexOf(m_Layers, layerName); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -15,8 +15,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string t) { return m_GameObject.tag == t; }
+        public string tag { get { return m_GameObject.tag; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
@@ -52,7 +51,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
 
         // Called by the player loop once a frame after the scripts' Update, for engine parts that advance on their own.
         internal virtual void EngineUpdate() { }
@@ -61,8 +59,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Player.StopCoroutine(routine); }
-        public void StopAllCoroutines() { Player.StopCoroutines(this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -15,7 +15,6 @@ namespace UnityEngine
         Transform m_Transform;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
@@ -48,8 +47,6 @@ namespace UnityEngine
             if (!was && activeInHierarchy) Player.Activate(this);
             else if (was && !activeInHierarchy) Player.Deactivate(this);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)

@@ -1,6 +1,6 @@
 /*
- * Stand-in for Unity's value types and maths: Vector2, Vector3, Quaternion (identity only),
- * Color, Rect, Bounds, Mathf and Random (a seeded generator the player can reset).
+ * Stand-in for Unity's value types and maths: Vector2, Vector3, Color, Rect, Bounds, Mathf and
+ * Random (a seeded generator the player can reset).
  */
 using System;
 
@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
@@ -40,11 +39,6 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Vector3 v && this == v; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-    }
-
-    public struct Quaternion
-    {
-        public static Quaternion identity { get { return new Quaternion(); } }
     }
 
     public struct Color

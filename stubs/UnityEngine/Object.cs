@@ -30,7 +30,6 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static void Destroy(Object obj) { Player.Destroy(obj); }
-        public static void DestroyImmediate(Object obj) { Player.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -49,19 +48,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Clone(original, null);
-            CloneRoot(copy).transform.position = position;
-            return copy;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T copy = (T)Clone(original, parent);
-            CloneRoot(copy).transform.position = position;
-            return copy;
-        }
-        public static Object Instantiate(Object original) { return Clone(original, null); }
 
         static GameObject CloneRoot(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
@@ -85,7 +71,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name, source.transform is RectTransform);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.m_ActiveSelf = source.m_ActiveSelf;
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -1,6 +1,6 @@
 /*
  * Stand-in for UnityEngine.Transform and RectTransform: the parent/child tree with local and world
- * positions and scales (rotation is kept but does not turn anything), and a UI rectangle of
+ * positions and scales, and a UI rectangle of
  * sizeDelta around the anchored position with its pivot in the middle.
  */
 using System.Collections;
@@ -14,13 +14,11 @@ namespace UnityEngine
         Transform m_Parent;
         Vector3 m_LocalPosition;
         Vector3 m_LocalScale = Vector3.one;
-        Quaternion m_LocalRotation = Quaternion.identity;
 
         internal void CopyFrom(Transform other)
         {
             m_LocalPosition = other.m_LocalPosition;
             m_LocalScale = other.m_LocalScale;
-            m_LocalRotation = other.m_LocalRotation;
             if (this is RectTransform r) r.sizeDelta = ((RectTransform)other).sizeDelta;
         }
 
@@ -60,12 +58,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public void SetAsLastSibling()
-        {
-            if (m_Parent == null) return;
-            m_Parent.m_Children.Remove(this);
-            m_Parent.m_Children.Add(this);
-        }
 
         public void SetAsFirstSibling()
         {
@@ -76,8 +68,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
-        public Quaternion rotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 lossyScale
         {
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }

@@ -31,6 +31,18 @@ public class UserInfoManager : MonoBehaviour {
         }
     }
 
+    // The store login the player last chose (StartUI logs in again at start when it is set, and the
+    // option panel shows it) is kept from every login or logout result.
+    void OnEnable()
+    {
+        SocialClient.LoginResult += SetIsStoreLogin;
+    }
+
+    void OnDisable()
+    {
+        SocialClient.LoginResult -= SetIsStoreLogin;
+    }
+
     public static UserInfoManager GetInstance()
     {
         return instance;
@@ -213,6 +225,12 @@ public class UserInfoManager : MonoBehaviour {
     public void SetIsPushOn(bool p_IsOn)
     {
         m_UserInfo.IsPushOn = p_IsOn;
+    }
+
+    private void SetIsStoreLogin(bool p_IsLogin)
+    {
+        m_UserInfo.IsStoreLogin = p_IsLogin;
+        Save();
     }
 
     public void SetIsConfirmTerms(bool p_IsConfirmed)

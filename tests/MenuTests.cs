@@ -82,6 +82,8 @@ public class MenuTests
         string l_Logged = l_Player.Show("Text_Login");
         l_Player.Play("tap Toggle_Login");
         Assert.NotEqual(l_Logged, l_Player.Show("Text_Login"));
+        l_Player.Play("tap Toggle_Login\ntap Btn_OptionClose\ntap Btn_Option\nwait 1");
+        Assert.Contains("\"LOGIN\"", l_Player.Show("Text_Login"));
 
         l_Player.Play("tap Btn_MoreGame\ntap Btn_Review");
         Assert.Equal(2, Game.Log.FindAll(l => l.StartsWith("[OpenURL]")).Count);

@@ -140,6 +140,7 @@ public class MainMenu : MonoBehaviour
                     UserInfoManager.GetInstance().IncreaseNumOfGold(2000);
                     break;
             }
+            UserInfoManager.GetInstance().Save();
 		}
 	}
 	

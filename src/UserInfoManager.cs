@@ -207,8 +207,6 @@ public class UserInfoManager : MonoBehaviour {
     {
         m_UserInfo.LastDailyLoginDate = DateTime.Now.Date;
         m_UserInfo.DailyLoginNum++;
-        // Kept at once: its caller saves nothing, and the bonus must not come twice a day.
-        Save();
     }
 
     //-------------------------------------------------------

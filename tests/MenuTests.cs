@@ -47,6 +47,7 @@ public class MenuTests
         l_Player = ToMenu(fresh: false);
         Assert.DoesNotContain("Pnl_TodayBonus", l_Player.Show("Canvas"));
         Assert.Equal(1, User.DailyLoginNum);
+        Assert.Equal(2, User.NumofItem_Engineer);
     }
 
     [Fact]

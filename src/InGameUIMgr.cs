@@ -88,7 +88,7 @@ public class InGameUIMgr : MonoBehaviour
         m_Panel_Shade.SetActive(false);
         m_Panel_Tutorial.SetActive(false);
 
-        m_Text_Gold.text = string.Format("{0:#,###}", UserInfoManager.GetInstance().GetUserInfo().NumofGold);
+        m_Text_Gold.text = string.Format("{0:#,##0}", UserInfoManager.GetInstance().GetUserInfo().NumofGold);
 
         m_Img_StarGauge_OrgW = m_Img_StarGauge.rectTransform.rect.width;
         ClearStarGauge();
@@ -250,7 +250,7 @@ public class InGameUIMgr : MonoBehaviour
 
     public void RefreshGold()
     {
-        m_Text_Gold.text = string.Format("{0:#,###}", UserInfoManager.GetInstance().GetUserInfo().NumofGold);
+        m_Text_Gold.text = string.Format("{0:#,##0}", UserInfoManager.GetInstance().GetUserInfo().NumofGold);
     }
 
     // 광고 보기 버튼을 누름

@@ -57,7 +57,7 @@ public class InGameTests
     {
         GamePlayer l_Player = ToStage(12, p_Wait: "1");
         Assert.Contains("Img_NoticeObj0 [Nature_4]", l_Player.Show("Panel_ObjectiveNotice"));
-        Shows(l_Player.Show("InGameUIMgr"), "Text_Stage \"12\"", "Img_NextObj [Empty]");
+        Shows(l_Player.Show("InGameUIMgr"), "Text_Stage \"12\"", "Img_NextObj [Empty]", "Text_Gold \"0\"");
 
         l_Player.Play("wait 3");
         string l_Screen = l_Player.Show("InGameUIMgr");

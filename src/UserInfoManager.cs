@@ -243,7 +243,7 @@ public class UserInfoManager : MonoBehaviour {
 
     /// <summary>
     /// Chooses the language from the device's language, as an index into the 14-language list of
-    /// StartUI; a language not in the list gives English.
+    /// StartUI; a language not in the list, or one without text here, gives English.
     /// </summary>
     public void SetSystemLanguange()
     {
@@ -266,6 +266,11 @@ public class UserInfoManager : MonoBehaviour {
             case SystemLanguage.Indonesian:         p_LanguageIndex = 12; break;
             case SystemLanguage.Vietnamese:         p_LanguageIndex = 13; break;
             default:                                p_LanguageIndex = 0; break;
+        }
+
+        if (!LocalizationMgr.GetInstance().CheckLanguageSupported(p_LanguageIndex))
+        {
+            p_LanguageIndex = 0;
         }
 
         m_UserInfo.SelectedLanguageIndex = p_LanguageIndex;

@@ -19,6 +19,15 @@ public class StartTests
     }
 
     [Fact]
+    public void DeviceLanguageWithoutTextStartsInEnglish()
+    {
+        GamePlayer l_Player = Game.Launch(lang: "fr_FR.UTF-8");
+        l_Player.Play("wait 6");
+        Assert.Equal(0, UserInfoManager.GetInstance().GetUserInfo().SelectedLanguageIndex);
+        Assert.Contains("Btn_Start", l_Player.Show("Canvas"));
+    }
+
+    [Fact]
     public void FirstStartDownloadsTheUpdateAndTheNextFindsItCurrent()
     {
         Game.Launch(server: true).Play("wait 6");

@@ -30,6 +30,13 @@ namespace Host
         {
             string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) return !Finished;
+            try { Run(w); }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { m_Output("usage: see README (" + line.Trim() + ")"); }
+            return !Finished;
+        }
+
+        void Run(string[] w)
+        {
             switch (w[0])
             {
                 case "wait": UnityEngine.Player.Wait(Number(w[1])); break;
@@ -48,10 +55,9 @@ namespace Host
                 case "pause": UnityEngine.Player.Pause(true); break;
                 case "resume": UnityEngine.Player.Pause(false); break;
                 case "show": Show(w.Length > 1 ? Arg(w) : null); break;
-                case "quit": return false;
+                case "quit": Application.Quit(); break;
                 default: m_Output("unknown command: " + w[0]); break;
             }
-            return !Finished;
         }
 
         static string Arg(string[] w) { return string.Join(" ", w, 1, w.Length - 1); }

@@ -1,8 +1,9 @@
 /*
  * Keeps the saved user (UserInfo) on one persistent instance. Init loads it from the save file or
- * starts a new one, Save writes it back; the setters only change the data in memory, so callers
- * save when they want it kept. The stage being played is held here for the scenes that follow the
- * menu and is not saved.
+ * starts a new one, Save writes it back; most setters only change the data in memory, so callers
+ * save when they want it kept (a new quest and the store login are saved at once, as no caller
+ * saves them). The stage being played is held here for the scenes that follow the menu and is not
+ * saved.
  */
 using System;
 

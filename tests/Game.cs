@@ -53,4 +53,7 @@ static class Game
     }
 
     public static bool Logged(string p_Text) { return Log.Exists(l => l.Contains(p_Text)); }
+
+    // The user the game keeps.
+    public static UserInfo User { get { return UserInfoManager.GetInstance().GetUserInfo(); } }
 }

@@ -8,8 +8,6 @@ using Xunit;
 
 public class InGameTests
 {
-    static UserInfo User { get { return UserInfoManager.GetInstance().GetUserInfo(); } }
-
     // Opens stage p_Index from the menu; p_Own comes as the downloaded stage data, its only stage.
     static GamePlayer ToStage(int p_Index, sStageInfo? p_Own = null, int p_Gold = 0, string p_Wait = "3.5")
     {
@@ -23,7 +21,7 @@ public class InGameTests
             using Stream l_Entry = l_Zip.CreateEntry("StageData.xml").Open();
             new XmlSerializer(typeof(StageFileLoader.StageDataArray)).Serialize(l_Entry, new StageFileLoader.StageDataArray { StageDatas = new[] { p_Own.Value } });
         }
-        User.CurrentStageIndex = p_Index;
+        Game.User.CurrentStageIndex = p_Index;
         UserInfoManager.GetInstance().IncreaseNumOfGold(p_Gold);
         l_Player.Play("tap Btn_Start\nwait 3\ntap Btn_TodayBonusClose\nwait 1\ntap MissionBtn_" + p_Index + "\nwait " + p_Wait);
         return l_Player;
@@ -113,14 +111,14 @@ public class InGameTests
         GamePlayer l_Player = ToStage(0, OwnStage(36), 1000);
         l_Player.Play(Touch(0) + "\ntap Btn_Shop\ntap Btn_Undo\nwait 1");
         Assert.Contains("Tile_00 [Empty]", l_Player.Show("Tiles"));
-        Assert.Equal(750, User.NumofGold);
+        Assert.Equal(750, Game.User.NumofGold);
 
         l_Player.Play("tap Btn_Shop\ntap Btn_Telescope\nwait 1\ntap Btn_Shop\ntap Btn_Nature2\nwait 1");
         Shows(l_Player.Show("InGameUIMgr"), "Img_NextObj [Nature_2]", "Img_NextOfNextObj [Nature_1]", "Text_Gold \"250\"");
 
         l_Player.Play("tap Btn_Shop\ntap Btn_City4\ntap Btn_Yes");
         Assert.Contains("Btn_BuyGold_0", l_Player.Show("Pnl_GoldShop"));
-        Assert.Equal(250, User.NumofGold);
+        Assert.Equal(250, Game.User.NumofGold);
     }
 
     [Fact]
@@ -209,14 +207,14 @@ public class InGameTests
         int l_Stars = System.Math.Min(3, l_Score * 2 / 60 - 1);
         Assert.Contains("Img_ClearStar" + l_Stars, l_Panel);
         Assert.DoesNotContain("Img_ClearStar" + (l_Stars + 1), l_Panel);
-        Shows(l_Panel, "Text_ClearGold \"" + User.NumofGold + "\"", "Btn_ClearMenu", "Btn_ClearRetry");
+        Shows(l_Panel, "Text_ClearGold \"" + Game.User.NumofGold + "\"", "Btn_ClearMenu", "Btn_ClearRetry");
 
         l_Player.Play("tap Btn_ClearNext\nwait 4");
         Assert.Contains("Text_Stage \"1\"", l_Player.Show("InGameUIMgr"));
 
         Game.Launch(fresh: false).Play("wait 6");
-        Assert.Equal(l_Stars, User.StageClearInfo[0]);
-        Assert.Equal(1, User.CurrentStageIndex);
+        Assert.Equal(l_Stars, Game.User.StageClearInfo[0]);
+        Assert.Equal(1, Game.User.CurrentStageIndex);
     }
 
     [Fact]
@@ -238,7 +236,7 @@ public class InGameTests
     {
         GamePlayer l_Player = ToStage(0);
         l_Player.Play("tap Btn_Option\ntap Toggle_BGMSound\ntap Btn_OptionConfirm\nwait 2");
-        Assert.False(User.IsBGMSoundOn);
+        Assert.False(Game.User.IsBGMSoundOn);
         Assert.Contains("<PlayTheme stopped>", l_Player.Show("SoundPlayer"));
 
         l_Player.Play("tap Btn_QuitStage");

@@ -11,13 +11,10 @@ public class MenuTests
         return l_Player;
     }
 
-    static UserInfo User { get { return UserInfoManager.GetInstance().GetUserInfo(); } }
-
     [Fact]
     public void MenuShowsTheGoldTheThemeAndTheStageListWithTheFirstStageCurrent()
     {
         GamePlayer l_Player = ToMenu();
-        UserInfoManager.GetInstance().GetUserInfo().CurrentStageIndex = 0;
         string l_Screen = l_Player.Show();
         Assert.Contains("<MainTheme playing>", l_Screen);
         Assert.Contains("Text_Gold \"0\"", l_Screen);
@@ -41,13 +38,13 @@ public class MenuTests
     {
         GamePlayer l_Player = ToMenu();
         Assert.Contains("Img_Stamp_0", l_Player.Show("Pnl_TodayBonus"));
-        Assert.Equal(2, User.NumofItem_Engineer);
-        Assert.Equal(1, User.DailyLoginNum);
+        Assert.Equal(2, Game.User.NumofItem_Engineer);
+        Assert.Equal(1, Game.User.DailyLoginNum);
 
         l_Player = ToMenu(fresh: false);
         Assert.DoesNotContain("Pnl_TodayBonus", l_Player.Show("Canvas"));
-        Assert.Equal(1, User.DailyLoginNum);
-        Assert.Equal(2, User.NumofItem_Engineer);
+        Assert.Equal(1, Game.User.DailyLoginNum);
+        Assert.Equal(2, Game.User.NumofItem_Engineer);
     }
 
     [Fact]
@@ -55,7 +52,7 @@ public class MenuTests
     {
         GamePlayer l_Player = ToMenu();
         l_Player.Play("tap Btn_TodayBonusClose\nwait 1\ntap Btn_FreeGold\nwait 1");
-        Assert.Equal(200, User.NumofGold);
+        Assert.Equal(200, Game.User.NumofGold);
         string l_Button = l_Player.Show("Btn_FreeGold");
         Assert.Contains("(not interactable)", l_Button);
         Assert.Matches("Text_FGTime \"[0-9]:[0-5][0-9]\"", l_Button);
@@ -66,9 +63,9 @@ public class MenuTests
     {
         GamePlayer l_Player = ToMenu();
         l_Player.Play("tap Btn_TodayBonusClose\nwait 1\ntap Btn_GoldShop\ntap Btn_BuyGold_0\nwait 1");
-        Assert.Equal(0, User.NumofGold);
+        Assert.Equal(0, Game.User.NumofGold);
         l_Player.Play("tap Btn_SeeAd\nwait 1");
-        Assert.Equal(200, User.NumofGold);
+        Assert.Equal(200, Game.User.NumofGold);
     }
 
     [Fact]
@@ -76,7 +73,7 @@ public class MenuTests
     {
         GamePlayer l_Player = ToMenu();
         l_Player.Play("tap Btn_TodayBonusClose\nwait 1\ntap Btn_Option\nwait 1\ntap Toggle_BGM\ntap Btn_OptionOK\nwait 3");
-        Assert.False(User.IsBGMSoundOn);
+        Assert.False(Game.User.IsBGMSoundOn);
         Assert.Contains("<MainTheme stopped>", l_Player.Show("SoundPlayer"));
 
         l_Player.Play("tap Btn_Option\nwait 1\ntap Toggle_Login");
@@ -95,15 +92,15 @@ public class MenuTests
     {
         GamePlayer l_Player = ToMenu();
         l_Player.Play("tap Btn_TodayBonusClose\nwait 1\ntap Btn_Option\nwait 1\ntap Btn_Language\ntap Language_1\ntap Btn_LanguageOK");
-        Assert.Equal(1, User.SelectedLanguageIndex);
+        Assert.Equal(1, Game.User.SelectedLanguageIndex);
         Assert.Contains(LocalizationMgr.GetInstance().GetLocalizedText("MainMenu_Btn_Free"), l_Player.Show("Btn_FreeGold"));
 
         l_Player.Play("tap Btn_Language\ntap Language_2\ntap Btn_LanguageOK");
         Assert.Contains("Btn_Ok", l_Player.Show("Pnl_Message"));
-        Assert.Equal(1, User.SelectedLanguageIndex);
+        Assert.Equal(1, Game.User.SelectedLanguageIndex);
 
         ToMenu(fresh: false);
-        Assert.Equal(1, User.SelectedLanguageIndex);
+        Assert.Equal(1, Game.User.SelectedLanguageIndex);
     }
 
     [Fact]
@@ -130,7 +127,7 @@ public class MenuTests
 
         l_Player.Play("tap Btn_Ok\nwait 1");
         Assert.Equal(l_Serial + 1, l_Quest.GetCurrentQuestSerial());
-        Assert.Equal(l_Serial + 1, User.QuestSerial);
+        Assert.Equal(l_Serial + 1, Game.User.QuestSerial);
     }
 
     [Fact]

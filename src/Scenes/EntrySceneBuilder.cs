@@ -17,7 +17,7 @@ static class EntrySceneBuilder
         EntryScene l_Entry = Add<EntryScene>("EntryScene");
         l_Entry.m_Img_Logo = Picture("Img_Logo", l_Canvas.transform, "Logo");
         l_Entry.m_Img_Logo.color = new Color(1, 1, 1, 0);
-        l_Entry.m_Text_Copyright = Label("Text_Copyright", l_Canvas.transform, "(C) Puzzle Studio. All rights reserved.");
+        l_Entry.m_Text_Copyright = Label("Text_Copyright", l_Canvas.transform, "(C) All rights reserved.");
         l_Entry.m_Text_Copyright.color = new Color(1, 1, 1, 0);
 
         Add<AndroidBBTMgr>("AndroidBBTMgr");

@@ -13,7 +13,7 @@ using static SceneKit;
 static class InGamePlaySceneBuilder
 {
     // The highest disrupter and dev tile level that the stages use.
-    const int MaxLevel = 5;
+    const int MAX_LEVEL = 5;
 
     static void Build()
     {
@@ -68,7 +68,7 @@ static class InGamePlaySceneBuilder
             l_Main.m_OnTile[i].gameObject.AddComponent<OnMapTile>();
             Animator l_Ghost = l_Main.m_OnTile[i].gameObject.AddComponent<Animator>();
             l_Ghost.AddState("G1D", 20, 0, "", "OnGhostDyingEnd");
-            for (int l_Lv = 2; l_Lv <= MaxLevel; l_Lv++) l_Ghost.AddState("G" + l_Lv + "D", 20, 0, "", "OnGhostDowningEnd");
+            for (int l_Lv = 2; l_Lv <= MAX_LEVEL; l_Lv++) l_Ghost.AddState("G" + l_Lv + "D", 20, 0, "", "OnGhostDowningEnd");
         }
 
         // Items: Main waits for the excavator's Layer1 to pass its Action state and come back to Idle.
@@ -146,11 +146,11 @@ static class InGamePlaySceneBuilder
         return l_Renderer;
     }
 
-    // Sprites by level 1..MaxLevel, named e.g. Desert_2; level 0 has none.
+    // Sprites by level 1..MAX_LEVEL, named e.g. Desert_2; level 0 has none.
     static Sprite[] Levels(string p_Name)
     {
-        Sprite[] l_Sprites = new Sprite[MaxLevel + 1];
-        for (int i = 1; i <= MaxLevel; i++) l_Sprites[i] = Blank(p_Name + "_" + i);
+        Sprite[] l_Sprites = new Sprite[MAX_LEVEL + 1];
+        for (int i = 1; i <= MAX_LEVEL; i++) l_Sprites[i] = Blank(p_Name + "_" + i);
         return l_Sprites;
     }
 

@@ -40,7 +40,7 @@ static class InGameUISceneBuilder
         {
             l_Mgr.m_Img_StarIndicator[i] = At(Picture("Img_StarIndicator" + (i + 1), l_Ui, "StarIndicator"), -40 + 60 * i, 530);
             l_Mgr.m_Img_Star[i] = At(Picture("Img_Star" + (i + 1), l_Ui, "Star"), -40 + 60 * i, 500);
-            Anim(l_Mgr.m_Img_Star[i].gameObject, "STAR_ON");
+            l_Mgr.m_Img_Star[i].gameObject.AddComponent<Animator>();
         }
 
         // Next object, and the one after it once the telescope is bought (InGameShopMgr widens the back).
@@ -130,7 +130,6 @@ static class InGameUISceneBuilder
         Button l_BtnAdBanner = Btn("Btn_AdBanner", l_AdBanner.transform, () => l_Shop.OnClickShopBtn(true));
         l_BtnAdBanner.image.sprite = Blank("AdBanner");
         Animator l_AdAnim = l_BtnAdBanner.gameObject.AddComponent<Animator>();
-        l_AdAnim.AddState("MOVE", 0);
         l_AdAnim.AddState("CLOSE", 25).behaviours = new StateMachineBehaviour[] { new AdBannerCloseScript() };
         l_Mgr.m_Img_AdBanner = l_BtnAdBanner.image;
 
@@ -224,9 +223,9 @@ static class InGameUISceneBuilder
         l_Clear.m_Img_Star1 = Picture("Img_ClearStar1", l_Body, "Star_Filled");
         l_Clear.m_Img_Star2 = Picture("Img_ClearStar2", l_Body, "Star_Filled");
         l_Clear.m_Img_Star3 = Picture("Img_ClearStar3", l_Body, "Star_Filled");
-        Anim(l_Clear.m_Img_Star1.gameObject, "StartAppear");
-        Anim(l_Clear.m_Img_Star2.gameObject, "StartAppear");
-        Anim(l_Clear.m_Img_Star3.gameObject, "StartAppear");
+        l_Clear.m_Img_Star1.gameObject.AddComponent<Animator>();
+        l_Clear.m_Img_Star2.gameObject.AddComponent<Animator>();
+        l_Clear.m_Img_Star3.gameObject.AddComponent<Animator>();
         l_Clear.m_Btn_Menu = Btn("Btn_ClearMenu", l_Body, l_Clear.OnClickMenu);
         l_Clear.m_Btn_Replay = Btn("Btn_ClearRetry", l_Body, l_Clear.OnClickRetry);
         l_Clear.m_Btn_Next = Btn("Btn_ClearNext", l_Body, l_Clear.OnClickNext);
@@ -235,7 +234,6 @@ static class InGameUISceneBuilder
         Panel_GameOver l_GameOver = Add<Panel_GameOver>("Panel_GameOver", l_Ui);
         l_GameOver.m_Pnl = Add<Image>("Pnl_GameOverBoard", l_GameOver.transform).gameObject;
         Animator l_GameOverAnim = l_GameOver.m_Pnl.AddComponent<Animator>();
-        l_GameOverAnim.AddState("OPEN", 0);
         l_GameOverAnim.AddState("CLOSE", 30).behaviours = new StateMachineBehaviour[] { new Pnl_DownNUp_ClosingScript() };
         Btn("Btn_GameOverMenu", l_GameOver.m_Pnl.transform, l_GameOver.OnClickMenu);
         Btn("Btn_GameOverRetry", l_GameOver.m_Pnl.transform, l_GameOver.OnClickRetry);

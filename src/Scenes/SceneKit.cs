@@ -9,13 +9,13 @@ using UnityEngine.UI;
 
 static class SceneKit
 {
-    static readonly Dictionary<string, Sprite> s_Blank = new Dictionary<string, Sprite>();
+    static readonly Dictionary<string, Sprite> m_Blank = new Dictionary<string, Sprite>();
 
     public static Sprite Blank(string p_Name)
     {
         Sprite l_Sprite;
-        if (!s_Blank.TryGetValue(p_Name, out l_Sprite))
-            s_Blank[p_Name] = l_Sprite = new Sprite(p_Name, 100, 100);
+        if (!m_Blank.TryGetValue(p_Name, out l_Sprite))
+            m_Blank[p_Name] = l_Sprite = new Sprite(p_Name, 100, 100);
         return l_Sprite;
     }
 
@@ -80,13 +80,6 @@ static class SceneKit
         FadeOutIn l_Fade = Add<FadeOutIn>("Pnl_FadeOutIn", p_Parent);
         l_Fade.gameObject.AddComponent<Image>().color = new Color(0, 0, 0, 0);
         return l_Fade;
-    }
-
-    public static Animator Anim(GameObject p_Obj, params string[] p_States)
-    {
-        Animator l_Anim = p_Obj.AddComponent<Animator>();
-        foreach (string l_State in p_States) l_Anim.AddState(l_State, 30);
-        return l_Anim;
     }
 
     // The quest bar of the menu and the stage; the complete effect sits two levels under QuestUI

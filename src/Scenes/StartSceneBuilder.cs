@@ -18,7 +18,7 @@ static class StartSceneBuilder
         Picture("Img_Title", l_Canvas.transform, "Title");
 
         l_UI.m_Text_Loading = Label("Text_Loading", l_Canvas.transform);
-        Anim(l_UI.m_Text_Loading.gameObject, "FADE");
+        l_UI.m_Text_Loading.gameObject.AddComponent<Animator>();
         l_UI.m_Btn_Start = Btn("Btn_Start", l_Canvas.transform, l_UI.OnClickGameStart);
 
         l_UI.m_Pnl_Terms = Node("Pnl_Terms", l_Canvas.transform, false);

@@ -20,7 +20,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string m_Name, m_Tag;
-        public bool IsName(string name) { return m_Name == name; }
         public bool IsTag(string tag) { return m_Tag == tag; }
     }
 

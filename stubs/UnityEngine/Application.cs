@@ -9,7 +9,7 @@ using System.IO;
 namespace UnityEngine
 {
     public enum RuntimePlatform { OSXPlayer = 1, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
     public enum SystemLanguage
     {
         Chinese = 6, Czech = 7, English = 10, French = 14, German = 15, Indonesian = 20, Italian = 21, Japanese = 22,
@@ -81,7 +81,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get { return 0.02f; } }
-        public static float fixedDeltaTime { get { return 0.02f; } }
     }
 
     public static class Screen

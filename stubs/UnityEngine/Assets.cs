@@ -48,7 +48,6 @@ namespace UnityEngine
             if (o != null) s_Loaded[path] = o;
             return o;
         }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object o = Load(path);

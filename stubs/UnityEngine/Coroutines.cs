@@ -38,7 +38,6 @@ namespace UnityEngine
     {
         internal LoadSceneMode m_Mode;
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }

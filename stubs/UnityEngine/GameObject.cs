@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
         {
@@ -44,6 +43,7 @@ namespace UnityEngine
             if (m_ActiveSelf == value) return;
             bool was = activeInHierarchy;
             m_ActiveSelf = value;
+            if (Player.s_Building) return;
             if (!was && activeInHierarchy) Player.Activate(this);
             else if (was && !activeInHierarchy) Player.Deactivate(this);
         }

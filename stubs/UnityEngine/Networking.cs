@@ -40,7 +40,7 @@ namespace UnityEngine.Networking
                 downloadedBytes = (ulong)downloadHandler.data.Length;
                 downloadHandler.isDone = true;
             }
-            return new AsyncOperation { isDone = true, progress = 1f };
+            return new AsyncOperation { isDone = true };
         }
     }
 }

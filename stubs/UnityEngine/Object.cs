@@ -44,7 +44,6 @@ namespace UnityEngine
                         if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
@@ -116,7 +115,6 @@ namespace UnityEngine
                 return n;
             }
             if (v is Events.UnityEventBase e2) return e2.CopyFor(map);
-            if (v is Delegate d) return RemapDelegate(d, map);
             return v;
         }
 

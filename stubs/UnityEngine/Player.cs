@@ -1,6 +1,6 @@
 /*
  * Stand-in for Unity's player loop: the scene registry (static Build methods marked with
- * [SceneBuilder]), the live objects, Awake/OnEnable/Start/FixedUpdate/Update/LateUpdate and the
+ * [SceneBuilder]), the live objects, Awake/OnEnable/Start/FixedUpdate/Update and the
  * coroutines, deferred Destroy, scene loads (single, additive, async), simulated time (0.02 s a
  * frame), application pause and quit, and the input a player feeds in. It is what the console
  * player (host/) and the tests drive.
@@ -83,7 +83,7 @@ namespace UnityEngine
         public static void Frame()
         {
             FrameCount++;
-            Time.time += Time.deltaTime;
+            Time.time = (float)(FrameCount * 0.02);
             foreach (Behaviour b in s_PendingStart.ToArray())
             {
                 if (b.m_Destroyed) { s_PendingStart.Remove(b); continue; }
@@ -98,15 +98,17 @@ namespace UnityEngine
             foreach (Coroutine c in s_Coroutines.ToArray())
                 if (!c.m_Done && c.m_LastStep != FrameCount && c.Ready()) Step(c);
             foreach (Behaviour b in Running()) b.EngineUpdate();
-            ForEachRunning("LateUpdate");
-            foreach (Object o in s_PendingDestroy.ToArray()) DestroyNow(o);
-            s_PendingDestroy.Clear();
+            while (s_PendingDestroy.Count > 0)
+            {
+                Object o = s_PendingDestroy[0];
+                s_PendingDestroy.RemoveAt(0);
+                DestroyNow(o);
+            }
             foreach (var load in s_PendingLoads.ToArray())
             {
-                if (!load.Value.allowSceneActivation) { load.Value.progress = 0.9f; continue; }
+                if (!load.Value.allowSceneActivation) continue;
                 s_PendingLoads.Remove(load);
                 LoadNow(load.Key, load.Value.m_Mode);
-                load.Value.progress = 1f;
                 load.Value.isDone = true;
             }
             Input.EndFrame();

@@ -110,7 +110,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : EventSystems.UIBehaviour
     {
-        public RectTransform content;
         public float verticalNormalizedPosition;
     }
 

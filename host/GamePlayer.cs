@@ -93,8 +93,8 @@ namespace Host
             }
         }
 
-        // Prints the active objects under NAME (or every root): name, text, picture, button state,
-        // the screen point of sprite renderers and what audio sources play.
+        // Prints the active objects under NAME (or every root): name, text, picture (and its alpha
+        // below 1), button state, the screen point of sprite renderers and what audio sources play.
         void Show(string name)
         {
             var sb = new StringBuilder();
@@ -118,9 +118,13 @@ namespace Host
                 switch (c)
                 {
                     case Text t: sb.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"'); break;
-                    case Image i when i.sprite != null: sb.Append(" [").Append(i.sprite.name).Append(']'); break;
+                    case Image i:
+                        if (i.sprite != null) sb.Append(" [").Append(i.sprite.name).Append(']');
+                        Alpha(i.color, sb);
+                        break;
                     case SpriteRenderer r:
                         if (r.sprite != null) sb.Append(" [").Append(r.sprite.name).Append(']');
+                        Alpha(r.color, sb);
                         if (Camera.main != null)
                         {
                             Vector3 p = Camera.main.WorldToScreenPoint(r.transform.position);
@@ -135,6 +139,11 @@ namespace Host
             sb.Append('\n');
             foreach (Transform child in go.transform)
                 if (child.gameObject.activeSelf) Describe(child.gameObject, depth + 1, sb);
+        }
+
+        static void Alpha(Color c, StringBuilder sb)
+        {
+            if (c.a < 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " (alpha {0:0.##})", c.a));
         }
     }
 }

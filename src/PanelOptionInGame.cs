@@ -1,8 +1,8 @@
 /*
  * Shows the in-game sound options board and writes the choices back to the saved user settings.
  * Open loads the toggles and registers this object as the back-button target. OnConfirm saves,
- * switches music off or restarts it, hides the board and calls the InGameUIMgr stored by Open, so
- * Open must run first.
+ * switches music off or restarts it; it and back hide the board, hand the back button back and lift
+ * the block through the InGameUIMgr stored by Open, so Open must run first.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,6 +28,7 @@ public class PanelOptionInGame : MonoBehaviour
 		AndroidBBTMgr.GetInstance().ReleaseCurrentCBTarget();
 
 		m_OptionBoard.SetActive(false);
+		m_InGameUIMgr.SetInGameUIBlockRelease();
 	}
 
 	public void OnBGMSound()
@@ -67,6 +68,7 @@ public class PanelOptionInGame : MonoBehaviour
 		else
 			SoundPlayer.GetInstance().PlayBGM(PlayingBGMType.PLAYTHEME);
 		
+		AndroidBBTMgr.GetInstance().ReleaseCurrentCBTarget();
 		m_OptionBoard.SetActive(false);
 		m_InGameUIMgr.SetInGameUIBlockRelease();
 	}

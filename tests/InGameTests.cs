@@ -149,11 +149,10 @@ public class InGameTests
         Assert.DoesNotMatch("Stone|Steel", l_DevTiles);
         Assert.Contains("DevTile_23 [Wasteland_1]", l_DevTiles);
 
-        SpriteRenderer l_Tile = GameObject.Find("Tile_26").GetComponent<SpriteRenderer>();
         l_Player.Play("press Btn_ShowTile");
-        Assert.True(l_Tile.color.a < 1);
+        Assert.Matches(@"Tile_26 \[\w+\] \(alpha 0.33\)", l_Player.Show("Tiles"));
         l_Player.Play("release Btn_ShowTile");
-        Assert.Equal(1, l_Tile.color.a);
+        Assert.DoesNotContain("alpha", l_Player.Show("Tiles"));
     }
 
     [Fact]
@@ -235,14 +234,17 @@ public class InGameTests
     public void InGameOptionsSaveTheSoundAndQuitStageAsksAndReturnsToTheMenu()
     {
         GamePlayer l_Player = ToStage(0);
+        l_Player.Play("tap Btn_Option\nback" + Touch(21));
+        Assert.Contains("Tile_21 [Nature_2]", l_Player.Show("Tiles"));
+
         l_Player.Play("tap Btn_Option\ntap Toggle_BGMSound\ntap Btn_OptionConfirm\nwait 2");
         Assert.False(Game.User.IsBGMSoundOn);
         Assert.Contains("<PlayTheme stopped>", l_Player.Show("SoundPlayer"));
 
-        l_Player.Play("tap Btn_QuitStage");
+        l_Player.Play("back");
         Assert.Contains(Text("InGame_Message_IGUI_QuitStage"), l_Player.Show("Pnl_Message"));
-        l_Player.Play("tap Btn_No\nwait 1" + Touch(21));
-        Assert.Contains("Tile_21 [Nature_2]", l_Player.Show("Tiles"));
+        l_Player.Play("tap Btn_No\nwait 1" + Touch(14));
+        Assert.Contains("Tile_14 [Nature_1]", l_Player.Show("Tiles"));
 
         l_Player.Play("tap Btn_QuitStage\ntap Btn_Yes\nwait 1");
         Assert.Equal("[Scene] MainMenu loaded", Game.Log.FindLast(l => l.StartsWith("[Scene]")));

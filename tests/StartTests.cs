@@ -8,7 +8,12 @@ public class StartTests
     public void OfflineStartShowsTheStartButtonInThePlayersLanguageAndLoadsTheMenu()
     {
         GamePlayer l_Player = Game.Launch(lang: "ko_KR.UTF-8");
-        l_Player.Play("wait 6");
+        l_Player.Play("wait 4.8");
+        string l_Loading = l_Player.Show("Canvas");
+        Assert.Contains("Text_Loading \"" + LocalizationMgr.GetInstance().GetLocalizedText("Start_Loading_1") + ".\"", l_Loading);
+        Assert.DoesNotContain("Btn_Start", l_Loading);
+
+        l_Player.Play("wait 1.2");
         Assert.True(Game.Logged("Error, version file problem"));
         Assert.Contains("Btn_Start", l_Player.Show("Canvas"));
         Assert.Contains("\"" + LocalizationMgr.GetInstance().GetLocalizedText("Start_Start_Game") + "\"", l_Player.Show("Text_Loading"));
@@ -30,13 +35,13 @@ public class StartTests
     [Fact]
     public void FirstStartDownloadsTheUpdateAndTheNextFindsItCurrent()
     {
-        Game.Launch(server: true).Play("wait 6");
+        Game.Launch(server: true).Play("wait 7");
         Assert.True(Game.Logged("Launguage bundle download success"));
         Assert.True(Game.Logged("Stagedata bundle download success"));
         Assert.True(File.Exists(Path.Combine(Game.SaveDir, "Assets/Donwloads/languagepack.bundle")));
         Assert.True(LocalizationMgr.GetInstance().CheckLanguageSupported(2));
 
-        Game.Launch(fresh: false, server: true).Play("wait 6");
+        Game.Launch(fresh: false, server: true).Play("wait 7");
         Assert.True(Game.Logged("New version : 1"));
         Assert.False(Game.Logged("BundleDownloader - start"));
     }

@@ -37,7 +37,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal LoadSceneMode m_Mode;
-        public bool isDone { get; internal set; }
+        public virtual bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }

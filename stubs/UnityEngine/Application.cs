@@ -81,6 +81,8 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get { return 0.02f; } }
+        // Whether simulated time has come to the given time, allowing for the float's rounding.
+        internal static bool Reached(float at) { return time >= at - 1e-4f; }
     }
 
     public static class Screen

@@ -21,7 +21,7 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            if (m_Wait is WaitForSeconds) return Time.time >= m_ResumeAt - 1e-4f;
+            if (m_Wait is WaitForSeconds) return Time.Reached(m_ResumeAt);
             if (m_Wait is AsyncOperation op) return op.isDone;
             if (m_Wait is Coroutine c) return c.m_Done;
             return true;

@@ -40,7 +40,7 @@ namespace UnityEngine.Networking
         // Finishes the request once its time has come; true when it is finished.
         internal bool Poll()
         {
-            if (m_Finished || Time.time < m_DoneAt - 1e-4f) return m_Finished;
+            if (m_Finished || !Time.Reached(m_DoneAt)) return m_Finished;
             m_Finished = true;
             string server = Environment.GetEnvironmentVariable("GAME_DATA_SERVER");
             if (string.IsNullOrEmpty(server) || !Directory.Exists(server))

@@ -46,7 +46,7 @@ public class AdbrixManager : MonoBehaviour
 		Debug.Log("Current Unity version is UNITY_5_3_OR_NEWER");
 
 		//Set user id
-		IgaworksUnityPluginAOS.Common.setUserId("TWUser001");
+		IgaworksUnityPluginAOS.Common.setUserId(SystemInfo.deviceUniqueIdentifier);
 		
 		//Initalize Live Operation(Push)
 		IgaworksUnityPluginAOS.LiveOps.initialize();

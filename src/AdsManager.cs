@@ -42,8 +42,8 @@ public class AdsManager : MonoBehaviour
 	private const float RewardCoolTime = 3 * 60f;
 
 	/// <summary>
-	/// Set by Update when a shown rewarded ad did not open in time. The next load event then shows
-	/// the new ad with FinishedCallbackFunc_Reserved.
+	/// Set by Update when a shown rewarded ad did not open in time. The next loaded event then shows
+	/// the new ad with FinishedCallbackFunc_Reserved; a failed load clears it.
 	/// </summary>
 	private bool m_ShowRewardAdForceWhenLoaded = false;
 	/// <summary>
@@ -278,6 +278,7 @@ public class AdsManager : MonoBehaviour
 		// ten-second gate has passed.
 		IsLoadingRewaredBasedAds = false;
 		IsLoadedRewaredBasedAds = false;
+		m_ShowRewardAdForceWhenLoaded = false;
 
 		if(!object.ReferenceEquals(FailedCallbackFunc, null)) {
 			FailedCallbackFunc();
@@ -660,7 +661,8 @@ public class AdsManager : MonoBehaviour
 			} else {
 				Debug.Log("[TWLog] RewardAd load failed - " + RewardBasedVideo.IsLoaded() + ", " + IsLoadedRewaredBasedAds);
 				RequestAdMobRewardBasedVideo(true);
-				closeCallbackFunc();
+				if(closeCallbackFunc != null)
+					closeCallbackFunc();
 			}
 		} else {
 			Debug.Log("[TWLog] ShowRewardAds - internet not reachable.");

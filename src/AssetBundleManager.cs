@@ -78,8 +78,11 @@ public class AssetBundleManager : MonoBehaviour {
             try {
 				AssetBundle p_AB = AssetBundle.LoadFromFile(
 						Path.Combine(XMLManager.PathForExternalFile(assetBundleDirectory), p_BundleName));
-                // Dictionary.Add throws on a name that is already cached, and the catch turns that
-                // into false. GetAssetBundle calls this only on a cache miss.
+                // A file that does not load as a bundle is not cached. Dictionary.Add throws on a
+                // name that is already cached, and the catch turns that into false. GetAssetBundle
+                // calls this only on a cache miss.
+                if (p_AB == null)
+                    return false;
                 m_Dic_AssetBundle.Add(p_BundleName, p_AB);
                 return true;
             } catch(Exception ex) {

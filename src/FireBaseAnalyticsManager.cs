@@ -88,14 +88,14 @@ public class FireBaseAnalyticsManager : MonoBehaviour {
         Debug.Log("FireBaseAnalyticsManager Enabling data collection.");
         FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);
 
-        // The sign-up method and the user ID are fixed strings, the same on every device.
+        // The sign-up method is a fixed string; the user ID is the device's own.
         Debug.Log("FireBaseAnalyticsManager Set user properties.");
         // Set the user's sign up method.
         FirebaseAnalytics.SetUserProperty(
             FirebaseAnalytics.UserPropertySignUpMethod,
             "Google");
         // Set the user ID.
-        FirebaseAnalytics.SetUserId("uber_user_510");
+        FirebaseAnalytics.SetUserId(SystemInfo.deviceUniqueIdentifier);
 
         // Perform login event.
         AnalyticsLogin();
@@ -103,7 +103,8 @@ public class FireBaseAnalyticsManager : MonoBehaviour {
 
     private void OnDestroy()
     {
-        
+        Firebase.Messaging.FirebaseMessaging.TokenReceived -= OnTokenReceived;
+        Firebase.Messaging.FirebaseMessaging.MessageReceived -= OnMessageReceived;
     }
 
     public void AnalyticsLogin()

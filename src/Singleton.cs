@@ -31,7 +31,7 @@ public abstract class Singleton<T> : MonoBehaviour
     //-------------------------------------------------------
     private void Awake()
     {
-        if (m_Instance == null)
+        if (m_Instance == null || m_Instance == this)
         {
             m_Instance = this as T;
             DontDestroyOnLoad(m_Instance);

@@ -182,7 +182,7 @@ public class StartUI : MonoBehaviour {
 	void GetVersionFile()
 	{
 
-		if(m_VersionDownloadReq.downloadHandler.isDone)
+		if(m_VersionDownloadReq.downloadHandler.isDone && m_VersionDownloadReq.responseCode == 200)
 		{
 
 			// Version file received.

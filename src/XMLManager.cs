@@ -27,11 +27,13 @@ public static class XMLManager
 			// 저장된 XML 데이터를 불러오기 위해 XmlSerializer 객체를 생성한다.
 			XmlSerializer serializer = new XmlSerializer (loadDataType);
 			
-			// XML 데이터를 읽어 객체에 저장한다.
-			loadData = serializer.Deserialize (loadFileStream);
-			
-			// 파일스트림을 닫는다.
-			loadFileStream.Close ();
+			try {
+				// XML 데이터를 읽어 객체에 저장한다.
+				loadData = serializer.Deserialize (loadFileStream);
+			} finally {
+				// 파일스트림을 닫는다.
+				loadFileStream.Close ();
+			}
 		}
 		
 		return loadData;
@@ -130,11 +132,12 @@ public static class XMLManager
 	public static void SaveData (string saveFilePath, object saveData)
 	{
 		
+		XmlTextWriter textWriter = null;
 		try {
 			MonoBehaviour.print("Data Save Try." );
 			
 			XmlSerializer serializer = new XmlSerializer (saveData.GetType ());
-			XmlTextWriter textWriter = new XmlTextWriter(PathForExternalFile(saveFilePath), Encoding.UTF8);
+			textWriter = new XmlTextWriter(PathForExternalFile(saveFilePath), Encoding.UTF8);
 			textWriter.Formatting = Formatting.Indented;
 			serializer.Serialize (textWriter, saveData);
 			textWriter.Close();
@@ -143,6 +146,8 @@ public static class XMLManager
 			
 		} catch (Exception e) {
 			
+			if(textWriter != null)
+				textWriter.Close();
 			MonoBehaviour.print("Data Save Error.");
 			
 		}

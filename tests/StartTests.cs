@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using Host;
+using UnityEngine;
 using Xunit;
 
 public class StartTests
@@ -15,6 +17,8 @@ public class StartTests
 
         l_Player.Play("wait 1.2");
         Assert.True(Game.Logged("Error, version file problem"));
+        Assert.True(Game.Logged("[Adbrix] Common.setUserId(" + SystemInfo.deviceUniqueIdentifier + ")"));
+        Assert.True(Game.Logged("[FirebaseAnalytics] SetUserId(" + SystemInfo.deviceUniqueIdentifier + ")"));
         Assert.Contains("Btn_Start", l_Player.Show("Canvas"));
         Assert.Contains("\"" + LocalizationMgr.GetInstance().GetLocalizedText("Start_Start_Game") + "\"", l_Player.Show("Text_Loading"));
         Assert.Equal(1, UserInfoManager.GetInstance().GetUserInfo().SelectedLanguageIndex);
@@ -41,8 +45,14 @@ public class StartTests
         Assert.True(File.Exists(Path.Combine(Game.SaveDir, "Assets/Donwloads/languagepack.bundle")));
         Assert.True(LocalizationMgr.GetInstance().CheckLanguageSupported(2));
 
+        // A server without the version file keeps the version received before.
+        GamePlayer l_Player = Game.Launch(fresh: false);
+        Environment.SetEnvironmentVariable("GAME_DATA_SERVER", Game.SaveDir);
+        l_Player.Play("wait 7");
+        Assert.True(Game.Logged("Error, version file problem.404"));
+
         Game.Launch(fresh: false, server: true).Play("wait 7");
-        Assert.True(Game.Logged("New version : 1"));
+        Assert.True(Game.Logged("Current version : 1"));
         Assert.False(Game.Logged("BundleDownloader - start"));
     }
 

@@ -1,7 +1,8 @@
 /*
- * Stand-in for Unity's Application, Debug, Time, Screen and Input: an Android player whose save
- * folder comes from GAME_SAVE_DIR, whose system language comes from LANG, whose log goes to the
- * player's output, on simulated time, with the mouse and back key the player feeds in.
+ * Stand-in for Unity's Application, SystemInfo, Debug, Time, Screen and Input: an Android player
+ * whose save folder comes from GAME_SAVE_DIR, whose system language comes from LANG, whose device
+ * id is this machine's name, whose log goes to the player's output, on simulated time, with the
+ * mouse and back key the player feeds in.
  */
 using System;
 using System.IO;
@@ -66,6 +67,11 @@ namespace UnityEngine
             Player.Print("[Quit]");
             Player.Quit();
         }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
     }
 
     public static class Debug

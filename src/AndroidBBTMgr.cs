@@ -118,9 +118,8 @@ public class AndroidBBTMgr : MonoBehaviour {
     }
     public void ReleaseCurrentCBTarget()
     {
-        // Each release needs a stacked predecessor, because Stack.Pop throws
-        // InvalidOperationException on an empty stack.
-        m_CBTarget = m_Stack_Prev.Pop();
+        // With no stacked predecessor, the target is cleared.
+        m_CBTarget = m_Stack_Prev.Count > 0 ? m_Stack_Prev.Pop() : null;
         if(m_IsTopLocked == true)
         {
             Debug.Log("[TWLog] Now BBT CBTarget top lock is released.");

@@ -40,8 +40,8 @@ public class EntryScene : MonoBehaviour {
 
         if (FadeIn)
         {
-            // With FadeInSpeed 0.5, alpha climbs from 0 to 1 in about 2 seconds and falls back in
-            // about 2 more, so the splash lasts about 4 seconds.
+            // With FadeInSpeed 0.5, alpha climbs from 0 to 1 in about 2 seconds, and with
+            // FadeOutSpeed 1.0 it falls back in about 1 more, so the splash lasts about 3 seconds.
             Alpha += (FadeInSpeed * Time.deltaTime);
             m_Img_Logo.color = new Color(
                 m_Img_Logo.color.r, 
@@ -59,7 +59,7 @@ public class EntryScene : MonoBehaviour {
             }
         } else
         {
-            Alpha -= (FadeInSpeed * Time.deltaTime);
+            Alpha -= (FadeOutSpeed * Time.deltaTime);
             m_Img_Logo.color = new Color(
                 m_Img_Logo.color.r,
                 m_Img_Logo.color.g,

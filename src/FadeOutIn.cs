@@ -51,7 +51,8 @@ public class FadeOutIn : MonoBehaviour {
 				}
 				else
 				{
-					m_CallBackObj.SendMessage("FadeActionFinished", m_FadingSort, SendMessageOptions.DontRequireReceiver);
+					m_FadingSort = 0;
+					m_CallBackObj.SendMessage("FadeActionFinished", 2, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else

@@ -61,7 +61,7 @@ public class IncreasingNumber : MonoBehaviour
                 m_CurrentNumber = m_TargetNumber;
             }
             
-            m_MyText.text = string.Format("{0:#,###}", m_CurrentNumber);
+            m_MyText.text = string.Format("{0:#,##0}", m_CurrentNumber);
         }      
         m_FrameCounter++;
     }

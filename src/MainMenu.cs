@@ -141,6 +141,7 @@ public class MainMenu : MonoBehaviour
                     break;
             }
             UserInfoManager.GetInstance().Save();
+            SetMoney(UserInfoManager.GetInstance().GetUserInfo().NumofGold);
 		}
 	}
 	

@@ -65,6 +65,8 @@ public class Pnl_TodayBonus : MonoBehaviour {
         this.m_TodayIndex = p_DayIndex;
 
         m_Btn_Close.interactable = false;
+        // Closing stays locked until today's stamp sets the time.
+        m_CompletingStartTime = float.MaxValue;
 
         m_Pnl.GetComponent<Animator>().SetTrigger("OPEN");
     }

@@ -23,7 +23,7 @@ public class InGameTests
         }
         Game.User.CurrentStageIndex = p_Index;
         UserInfoManager.GetInstance().IncreaseNumOfGold(p_Gold);
-        l_Player.Play("tap Btn_Start\nwait 3\ntap Btn_TodayBonusClose\nwait 1\ntap MissionBtn_" + p_Index + "\nwait " + p_Wait);
+        l_Player.Play("tap Btn_Start\nwait 5\ntap Btn_TodayBonusClose\nwait 1\ntap MissionBtn_" + p_Index + "\nwait " + p_Wait);
         return l_Player;
     }
 

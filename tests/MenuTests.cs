@@ -7,7 +7,7 @@ public class MenuTests
     static GamePlayer ToMenu(bool fresh = true)
     {
         GamePlayer l_Player = Game.Launch(fresh);
-        l_Player.Play("wait 6\ntap Btn_Start\nwait 3");
+        l_Player.Play("wait 6\ntap Btn_Start\nwait 5");
         return l_Player;
     }
 
@@ -36,8 +36,13 @@ public class MenuTests
     [Fact]
     public void FirstStartOfTheDayStampsTheDayAndGrantsItsRewardOnce()
     {
-        GamePlayer l_Player = ToMenu();
-        Assert.Contains("Img_Stamp_0", l_Player.Show("Pnl_TodayBonus"));
+        GamePlayer l_Player = Game.Launch();
+        l_Player.Play("wait 6\ntap Btn_Start\nwait 3");
+        string l_Bonus = l_Player.Show("Pnl_TodayBonus");
+        Assert.Contains("Img_Stamp_0", l_Bonus);
+        Assert.Contains("Btn_TodayBonusClose (not interactable)", l_Bonus);
+        l_Player.Play("wait 2");
+        Assert.DoesNotContain("not interactable", l_Player.Show("Btn_TodayBonusClose"));
         Assert.Equal(2, Game.User.NumofItem_Engineer);
         Assert.Equal(1, Game.User.DailyLoginNum);
 

@@ -10,7 +10,7 @@ public class StartTests
     public void OfflineStartShowsTheStartButtonInThePlayersLanguageAndLoadsTheMenu()
     {
         GamePlayer l_Player = Game.Launch(lang: "ko_KR.UTF-8");
-        l_Player.Play("wait 4.8");
+        l_Player.Play("wait 3.8");
         string l_Loading = l_Player.Show("Canvas");
         Assert.Contains("Text_Loading \"" + LocalizationMgr.GetInstance().GetLocalizedText("Start_Loading_1") + ".\"", l_Loading);
         Assert.DoesNotContain("Btn_Start", l_Loading);

@@ -54,7 +54,7 @@ public class GoalObjMarkerManager : MonoBehaviour
         int     xModifier;
         if (m_LastLaunchedTurn == p_TurnNo)
         {
-            xModifier                   = (m_LaunchedMarkerInTurn / 2) + m_FirstDirectionInTurn;
+            xModifier                   = ((m_LaunchedMarkerInTurn / 2) + 1) * m_FirstDirectionInTurn;
             if (m_LaunchedMarkerInTurn % 2 == 1) xModifier  *= -1;
             ++m_LaunchedMarkerInTurn;
         }

@@ -2442,6 +2442,10 @@ public class Main : MonoBehaviour
                     {
                         checkTile = tile + 1;
                     }
+                    else
+                    {
+                        continue;
+                    }
 
 
                     if (m_TileSet[checkTile].onTileObj <= 16)
@@ -3069,7 +3073,7 @@ public class Main : MonoBehaviour
             float selected = UnityEngine.Random.value * candidateAmount;
             for (int j = 0; j < candidateAmount; j++)
             {
-                if (j >= selected)
+                if (j + 1 > selected)
                 {
                     // 최후의 과정
                     DisplayEffect(candidateTo[j], EffectSort.DISTRUPTER_CREATING);
@@ -3118,7 +3122,7 @@ public class Main : MonoBehaviour
                 // Rabbit Move
                 else
                 {
-                    if (m_TileSet[nextPosition].onTileObj == 0 && m_TileSet[nextPosition].distrupterType == 0)
+                    if (m_TileSet[nextPosition].onTileObj == 0 && m_TileSet[nextPosition].distrupterType == 0 && m_TileSet[nextPosition].rabbit == RabbitDirectionInfo.NO_RABBIT)
                     {
                         m_TileSet[i.GetTilePosition()].rabbit = RabbitDirectionInfo.NO_RABBIT;
                         m_TileSet[nextPosition].rabbit = i.GetDirection();

@@ -188,7 +188,7 @@ public class QuestManager : MonoBehaviour {
             m_CurrentQuestType = m_TutorialQuestTable[m_CurrentQuestSerial].Type;
         }
         else {
-            float l_Value = Random.value * 24;
+            float l_Value = Random.value * 25;
 
             for( int i = 0; i < 25; i++ ) {
                 if( i + 1 > l_Value ) {
@@ -202,6 +202,7 @@ public class QuestManager : MonoBehaviour {
         m_CurrentQuestQuantity = 0;
 
         m_InitTime = Time.time;
+        m_InitQuantity = 0;
 
         UserInfoManager.GetInstance().SetNewQuest(m_CurrentQuestType);
     }

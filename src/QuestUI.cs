@@ -77,7 +77,7 @@ public class QuestUI : MonoBehaviour {
 				if (TimeDiff < TIME_MQO_RISE) {
 					Vector3 Pos = m_Img_MovingQuestObj[i].gameObject.transform.position;
 					Pos.x = m_MQO_StartPosition[i].x + (m_MQO_InflectionPoint_1[i].x - m_MQO_StartPosition[i].x) * Mathf.Sin(0.5f * Mathf.PI * TimeDiff / TIME_MQO_RISE );
-					Pos.y = m_MQO_StartPosition[i].y + (m_MQO_InflectionPoint_1[i].y - m_MQO_StartPosition[i].y) * Mathf.Sin(0.5f * Mathf.PI * TimeDiff / TIME_MQO_MOVE );
+					Pos.y = m_MQO_StartPosition[i].y + (m_MQO_InflectionPoint_1[i].y - m_MQO_StartPosition[i].y) * Mathf.Sin(0.5f * Mathf.PI * TimeDiff / TIME_MQO_RISE );
 
 					m_Img_MovingQuestObj[i].gameObject.transform.position = Pos;
 				} else if (TimeDiff < (TIME_MQO_RISE + TIME_MQO_MOVE)) {
@@ -388,7 +388,7 @@ public class QuestUI : MonoBehaviour {
 				+ " / " + QuestManager.GetInstance().GetCurrentQuestGoalQuantity();
 		} else {
 			int PlayTime = QuestManager.GetInstance().GetTimePassLeft();
-			m_Text_QuestGauge.text = "" + (PlayTime / 60) + ":" + (PlayTime % 60);
+			m_Text_QuestGauge.text = "" + (PlayTime / 60) + ":" + (PlayTime % 60).ToString("00");
 		}
 		Vector2 Temp = new Vector2(m_Img_QuestGauge_OrgW * QuestManager.GetInstance().GetCurrentGoalRatio(),
 		                           m_Img_QuestGauge.rectTransform.rect.height);
@@ -467,7 +467,7 @@ public class QuestUI : MonoBehaviour {
 		m_Img_MovingQuestObj[Index].gameObject.transform.localScale = m_Img_QuestObjective.gameObject.transform.localScale;
 
 		m_Time_MQO_Start[Index]			= Time.time;
-		m_MQO_OrgScale[Index]			= gameObject.transform.localScale;
+		m_MQO_OrgScale[Index]			= m_Img_MovingQuestObj[Index].gameObject.transform.localScale;
 		m_MQO_StartPosition[Index]		= p_ActionStartPosition;
 		m_MQO_InflectionPoint_1[Index]	= new Vector3(m_MQO_StartPosition[Index].x + ( m_Img_QuestObjective.gameObject.transform.position.x - m_MQO_StartPosition[Index].x ) / 10.0f, 
 		                                              m_MQO_StartPosition[Index].y + ( m_Img_QuestObjective.gameObject.transform.position.y - m_MQO_StartPosition[Index].y ) / 10.0f, 

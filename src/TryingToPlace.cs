@@ -50,7 +50,7 @@ public class TryingToPlace : MonoBehaviour
         {
             intervential_factor = 0.5f;
         }
-        else if ( ((m_FrameCount * 10) / m_FrameCount) == 0 || ((m_FrameCount * 10) / m_FrameCount) == 9 )
+        else if ( ((m_FrameCount * 10) / m_NumOfMaxFrame) == 0 || ((m_FrameCount * 10) / m_NumOfMaxFrame) == 9 )
         {
             intervential_factor = 0.5f;
         }
@@ -61,7 +61,7 @@ public class TryingToPlace : MonoBehaviour
 
         ++m_FrameCount;
 
-        if (m_FrameCount == 50)
+        if (m_FrameCount == m_NumOfMaxFrame)
         {
             m_Direction         *= -1;
             m_FrameCount        = 0;

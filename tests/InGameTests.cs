@@ -194,6 +194,16 @@ public class InGameTests
         l_Player.Play(Touch(16, 15, 28, 27) + "\nwait 0.5");
         Assert.DoesNotContain("@120,", l_Player.Show("RabbitManager"));
         Assert.Contains("Text_GoalObj0 \"X 2\"", l_Player.Show("Objective_Obj0"));
+
+        // Two rabbits in a row heading the same way: the one behind waits for the tile ahead.
+        sStageInfo l_Stage = OwnStage(36);
+        l_Stage.stageObjective = 3;
+        l_Stage.fieldRabbitInfo[2] = l_Stage.fieldRabbitInfo[8] = (int)RabbitDirectionInfo.GO_RIGHT;
+        l_Player = ToStage(0, l_Stage);
+        l_Player.Play(Touch(35) + "\nwait 0.5");
+        string l_Rabbits = l_Player.Show("RabbitManager");
+        Assert.Contains("@120,578", l_Rabbits);
+        Assert.Contains("@312,578", l_Rabbits);
     }
 
     [Fact]

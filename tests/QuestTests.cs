@@ -16,6 +16,33 @@ public class QuestTests
     }
 
     [Fact]
+    public void TimePassQuestCountsFromItsOwnStart()
+    {
+        Game.Launch().Play("wait 6");
+        QuestManager l_Quest = QuestManager.GetInstance();
+        // A quest past the tutorial ones, four done when the game starts.
+        Game.User.QuestSerial = 20;
+        Game.User.QuestType = QuestType.STAGE_CLEAR;
+        Game.User.QuestQuantity = 4;
+        l_Quest.Init();
+        // TIME_PASS takes the draws from 0.04 to 0.08.
+        int l_Seed = 0;
+        for (; ; l_Seed++)
+        {
+            Random.InitState(l_Seed);
+            float l_Draw = Random.value;
+            if (l_Draw > 0.045f && l_Draw < 0.075f) break;
+        }
+        Random.InitState(l_Seed);
+
+        l_Quest.SetupNewQuest();
+
+        Assert.Equal(QuestType.TIME_PASS, l_Quest.GetCurrentQuestType());
+        Assert.Equal(QuestTimePassCalcResult.NO_CHANGE, l_Quest.CalcCurrentTimePass());
+        Assert.Equal(0, l_Quest.GetCurrentQuestQuantity());
+    }
+
+    [Fact]
     public void ExcavatorRewardGoesToTheExcavators()
     {
         Game.Launch().Play("wait 6");

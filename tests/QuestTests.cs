@@ -3,6 +3,19 @@ using Xunit;
 
 public class QuestTests
 {
+    // Seeds Random so that its next value lies between the two.
+    static void NextDrawBetween(float p_From, float p_To)
+    {
+        int l_Seed = 0;
+        for (; ; l_Seed++)
+        {
+            Random.InitState(l_Seed);
+            float l_Draw = Random.value;
+            if (l_Draw > p_From && l_Draw < p_To) break;
+        }
+        Random.InitState(l_Seed);
+    }
+
     [Fact]
     public void AnotherQuestTypeIsNotCurrentAndNotCounted()
     {
@@ -26,14 +39,7 @@ public class QuestTests
         Game.User.QuestQuantity = 4;
         l_Quest.Init();
         // TIME_PASS takes the draws from 0.04 to 0.08.
-        int l_Seed = 0;
-        for (; ; l_Seed++)
-        {
-            Random.InitState(l_Seed);
-            float l_Draw = Random.value;
-            if (l_Draw > 0.045f && l_Draw < 0.075f) break;
-        }
-        Random.InitState(l_Seed);
+        NextDrawBetween(0.045f, 0.075f);
 
         l_Quest.SetupNewQuest();
 
@@ -49,14 +55,7 @@ public class QuestTests
         QuestManager l_Quest = QuestManager.GetInstance();
         while (l_Quest.RequestQuestCheck(l_Quest.GetCurrentQuestType()) != QuestCheckResult.CHECKED_N_COMPLETED) { }
         // The reward is drawn by Random.value; EXCAVATOR_1 takes the draws from 0.57 to 0.77.
-        int l_Seed = 0;
-        for (; ; l_Seed++)
-        {
-            Random.InitState(l_Seed);
-            float l_Draw = Random.value;
-            if (l_Draw > 0.58f && l_Draw < 0.76f) break;
-        }
-        Random.InitState(l_Seed);
+        NextDrawBetween(0.58f, 0.76f);
 
         l_Quest.QuestCompletion();
 

@@ -9,7 +9,7 @@
 using UnityEngine;
 using PrineTo.Mediation.Interface;
 using UnityEngine.UI;
-using FIREBASE;
+using Firebase;
 using UnityEngine.SceneManagement;
 
 public class MainMenu : MonoBehaviour 
@@ -164,8 +164,7 @@ public class MainMenu : MonoBehaviour
 
 			if(0 < y_CoolTimeLeft)
 			{
-				string tt = string.Format("{0:0}", (int)(y_CoolTimeLeft / 60)) + ":" + string.Format("{0:00}", (int)(y_CoolTimeLeft % 60));
-				m_Text_FGTime.text = tt;
+				m_Text_FGTime.text = string.Format("{0:0}", (int)(y_CoolTimeLeft / 60)) + ":" + string.Format("{0:00}", (int)(y_CoolTimeLeft % 60));
 			}
 			else
 			{

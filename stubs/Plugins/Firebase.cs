@@ -1,16 +1,12 @@
 // Stand-in for the Firebase Unity SDK: Firebase (FirebaseApp, DependencyStatus),
 // Firebase.Analytics (FirebaseAnalytics, Parameter) and Firebase.Messaging (FirebaseMessaging
-// and its event args), plus the FIREBASE namespace that MainMenu names in a using directive only.
+// and its event args).
 // No network: the stand-in has all it depends on, analytics records each call and prints it,
 // and messaging records each handler it is given; no token or message ever arrives.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
-
-namespace FIREBASE
-{
-}
 
 namespace Firebase
 {

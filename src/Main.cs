@@ -235,9 +235,9 @@ public class Main : MonoBehaviour
         }
 
         // Effect Preset Generator
-        for (int union = 0; union < 9; union++)
+        for (int i = 0; i < 9; i++)
         {
-            m_OnTileEffects[union] = Instantiate(m_Prefab_Effects, gameObject.transform);
+            m_OnTileEffects[i] = Instantiate(m_Prefab_Effects, gameObject.transform);
         }
 
         // NextOfNextObj
@@ -272,9 +272,7 @@ public class Main : MonoBehaviour
                 {
                     if (m_IsStageGoing)
                     {
-                        bool positionCheckForTutorial = CheckPositionForTutorial();
-
-                        if (positionCheckForTutorial)
+                        if (CheckPositionForTutorial())
                         {
                             SaveCandidateForUndo();
 
@@ -317,7 +315,7 @@ public class Main : MonoBehaviour
                                     || ((tileXA == m_MagicianPositionX - 1) && (tileYA == m_MagicianPositionY))
                                     || ((tileXA == m_MagicianPositionX + 1) && (tileYA == m_MagicianPositionY)))
                                 {
-                                    SetMergeCandidateAnimation((int)m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj, m_MagicianPositionY + m_MagicianPositionX * 6);
+                                    SetMergeCandidateAnimation(m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj, m_MagicianPositionY + m_MagicianPositionX * 6);
 
                                     // 드래스 시작한 칸을 지정하는 처리
                                     m_TryingToPlace.sprite = m_ObjSprite[m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj];
@@ -369,7 +367,7 @@ public class Main : MonoBehaviour
                                         DeleteMovingObj(m_MagicianPositionY + m_MagicianPositionX * 6);
 
                                         // 변신 후보 처리
-                                        SetMergeCandidateAnimation((int)m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj, m_MagicianPositionY + m_MagicianPositionX * 6);
+                                        SetMergeCandidateAnimation(m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj, m_MagicianPositionY + m_MagicianPositionX * 6);
 
                                         // mouse 인식 애니메이션
                                         m_TileTryingToPlace = tileYA + tileXA * 6;
@@ -430,7 +428,7 @@ public class Main : MonoBehaviour
                         m_IsExcavatorAnimating = false;
 
                         // RabbitAction 확인
-                        if (m_StageObjective == 3)
+                        if (m_StageObjective == (int)ObjectiveType.OBJTYPE_ESCAPERABBITS)
                             ProcessRabbitAction();
 
                         // MissionSuccess 확인
@@ -492,17 +490,17 @@ public class Main : MonoBehaviour
     // 게임 진행 코드
     private void ProgressGame()
     {
-        int z = 0;
-        int a = 0;
+        int tileX = 0;
+        int tileY = 0;
 
-        if (DetectClickPosition(ref z, ref a) == false)
+        if (DetectClickPosition(ref tileX, ref tileY) == false)
             return;
 
         // tileX, tileY, isMagic, originalObj = 0, specialObjChecker = 0, p_IsCeremony = false
-        int placeResult = ProcessTilePlace(z, a, false);
+        int placeResult = ProcessTilePlace(tileX, tileY, false);
 
         // 마지막 배치
-        m_LastPlaced = a + z * 6;
+        m_LastPlaced = tileY + tileX * 6;
 
         // 오브젝트 배치 사운드
         if (placeResult == 1)
@@ -531,13 +529,13 @@ public class Main : MonoBehaviour
             if (m_NextObjType == 33)
             {
                 SoundPlayer.GetInstance().PlayEffectInGame(Effect_InGame_ID.PLACE_ENGINEER);
-                m_InGameUIMgr.GetQuestUI().RequestQuestCheck(QuestType.USEITEM_ENGINEER, GetOnTileObjPosition(a + z * 6));
+                m_InGameUIMgr.GetQuestUI().RequestQuestCheck(QuestType.USEITEM_ENGINEER, GetOnTileObjPosition(tileY + tileX * 6));
             }
         }
         else if (placeResult == 3)
         {
             SoundPlayer.GetInstance().PlayEffectInGame(Effect_InGame_ID.PLACE_EXCAVATOR);
-            m_InGameUIMgr.GetQuestUI().RequestQuestCheck(QuestType.USEITEM_EXCAVATOR, GetOnTileObjPosition(a + z * 6));
+            m_InGameUIMgr.GetQuestUI().RequestQuestCheck(QuestType.USEITEM_EXCAVATOR, GetOnTileObjPosition(tileY + tileX * 6));
         }
         else if (placeResult == 5)
         {
@@ -547,7 +545,7 @@ public class Main : MonoBehaviour
         // MissionSuccess 확인
         if (placeResult == 1 || placeResult == 7)
         {
-            if (m_StageObjective == 3)
+            if (m_StageObjective == (int)ObjectiveType.OBJTYPE_ESCAPERABBITS)
                 ProcessRabbitAction();
 
             if (CheckMissionSuccess() == false && CheckGameOver())
@@ -694,10 +692,10 @@ public class Main : MonoBehaviour
 
             float multiX = 0.0f;
             float multiY = 0.0f;
-            float sourceX = (float)m_ObjSprite[newObj].rect.width;
-            float sourceY = (float)m_ObjSprite[newObj].rect.height;
-            float destX = (float)m_NextOfNextObj.rectTransform.rect.width;
-            float destY = (float)m_NextOfNextObj.rectTransform.rect.height;
+            float sourceX = m_ObjSprite[newObj].rect.width;
+            float sourceY = m_ObjSprite[newObj].rect.height;
+            float destX = m_NextOfNextObj.rectTransform.rect.width;
+            float destY = m_NextOfNextObj.rectTransform.rect.height;
             GetNextObjMulti(ref multiX, ref multiY, sourceX, sourceY, destX, destY);
 
             Vector3 multi = new Vector3(multiX, multiY, 1f);
@@ -759,7 +757,7 @@ public class Main : MonoBehaviour
         {
             for (int x = 0; x < 6; x++)
             {
-                if (m_TileSet[y + x * 6].onTileObj == 0 && m_TileSet[y + x * 6].distrupterType == 0 && m_TileSet[y + x * 6].deactivatedTile == 0 && m_TileSet[y + x * 6].rabbit == 0 && (y + x * 6) != m_LastPlaced)
+                if (m_TileSet[y + x * 6].onTileObj == 0 && m_TileSet[y + x * 6].distrupterType == 0 && m_TileSet[y + x * 6].deactivatedTile == 0 && m_TileSet[y + x * 6].rabbit == RabbitDirectionInfo.NO_RABBIT && (y + x * 6) != m_LastPlaced)
                 {
                     // destination이 -1일 경우 타당한 처리는 일단 OK
                     if (destination == -1)
@@ -835,7 +833,7 @@ public class Main : MonoBehaviour
         }
 
         // OnTile 내부에 Rabbit이 집에 숨어있을 시
-        if (m_TileSet[tileY + tileX * 6].rabbit != 0)
+        if (m_TileSet[tileY + tileX * 6].rabbit != RabbitDirectionInfo.NO_RABBIT)
         {
             return 0;
         }
@@ -881,7 +879,7 @@ public class Main : MonoBehaviour
 
         // 스테이지 클리어 조건 확인
         if (!isMagic && !p_IsCeremony)
-            CheckStageGoalObj((int)m_TileSet[tileY + tileX * 6].onTileObj, specialObjChecker, tileY + tileX * 6);
+            CheckStageGoalObj(m_TileSet[tileY + tileX * 6].onTileObj, specialObjChecker, tileY + tileX * 6);
 
 
         // 오브젝트 병합 확인 처리
@@ -926,7 +924,7 @@ public class Main : MonoBehaviour
             else
             {
                 if (!p_IsCeremony)
-                    CheckStageGoalObj((int)m_TileSet[tileY + tileX * 6].onTileObj, m_TileSet[tileY + tileX * 6].specialObjChecker, tileY + tileX * 6);
+                    CheckStageGoalObj(m_TileSet[tileY + tileX * 6].onTileObj, m_TileSet[tileY + tileX * 6].specialObjChecker, tileY + tileX * 6);
 
             }
         }
@@ -986,7 +984,7 @@ public class Main : MonoBehaviour
             }
             else
             {
-                otherObjs[0] = (int)m_TileSet[tileY + (tileX - 1) * 6].onTileObj;
+                otherObjs[0] = m_TileSet[tileY + (tileX - 1) * 6].onTileObj;
                 tileXonCheck[0] = tileX - 1;
                 tileYonCheck[0] = tileY;
             }
@@ -997,7 +995,7 @@ public class Main : MonoBehaviour
             }
             else
             {
-                otherObjs[1] = (int)m_TileSet[tileY + 1 + tileX * 6].onTileObj;
+                otherObjs[1] = m_TileSet[tileY + 1 + tileX * 6].onTileObj;
                 tileXonCheck[1] = tileX;
                 tileYonCheck[1] = tileY + 1;
             }
@@ -1008,7 +1006,7 @@ public class Main : MonoBehaviour
             }
             else
             {
-                otherObjs[2] = (int)m_TileSet[tileY + (tileX + 1) * 6].onTileObj;
+                otherObjs[2] = m_TileSet[tileY + (tileX + 1) * 6].onTileObj;
                 tileXonCheck[2] = tileX + 1;
                 tileYonCheck[2] = tileY;
             }
@@ -1019,7 +1017,7 @@ public class Main : MonoBehaviour
             }
             else
             {
-                otherObjs[3] = (int)m_TileSet[tileY - 1 + tileX * 6].onTileObj;
+                otherObjs[3] = m_TileSet[tileY - 1 + tileX * 6].onTileObj;
                 tileXonCheck[3] = tileX;
                 tileYonCheck[3] = tileY - 1;
             }
@@ -1084,15 +1082,15 @@ public class Main : MonoBehaviour
             {
                 if (containObjCount[i] >= 2)
                 {
-                    int otherObjsX;
+                    int otherObjLevel;
                     if (otherObjs[i] > 16)
-                        otherObjsX = otherObjs[i] - 16;
+                        otherObjLevel = otherObjs[i] - 16;
                     else
-                        otherObjsX = otherObjs[i];
+                        otherObjLevel = otherObjs[i];
 
-                    if (otherObjsX > largestAmount)
+                    if (otherObjLevel > largestAmount)
                     {
-                        largestAmount = otherObjsX;
+                        largestAmount = otherObjLevel;
                         resultSelection = i;
                     }
                 }
@@ -1121,7 +1119,7 @@ public class Main : MonoBehaviour
                         containObjs[resultSelection][containObjCount[resultSelection]] = containObjs[l][k];
                         containObjCount[resultSelection]++;
                     }
-                    mergeableSubObj[subObjLevelCheck - 1] = (int)(m_TileSet[tileYonCheck[l] + tileXonCheck[l] * 6].onTileObj + 1);
+                    mergeableSubObj[subObjLevelCheck - 1] = m_TileSet[tileYonCheck[l] + tileXonCheck[l] * 6].onTileObj + 1;
                     mergeableSubObjCount[subObjLevelCheck - 1] = containObjCount[l];
                     found = true;
                     subObjLevelCheck++;
@@ -1160,7 +1158,7 @@ public class Main : MonoBehaviour
         }
         IncreaseScore(m_ScoreTable_Obj[m_TileSet[tileY + tileX * 6].onTileObj] * (mainObjLevel - 1), tileY + tileX * 6);
         IncreaseGoldByObject(m_TileSet[tileY + tileX * 6].onTileObj);
-        CheckStageGoalObj((int)m_TileSet[tileY + tileX * 6].onTileObj, mainObjLevel - 2, tileY + tileX * 6);
+        CheckStageGoalObj(m_TileSet[tileY + tileX * 6].onTileObj, mainObjLevel - 2, tileY + tileX * 6);
 
         // 개발불능지역 판정
         ClearDevTile(tileY + tileX * 6, mergeResultType);
@@ -1170,7 +1168,7 @@ public class Main : MonoBehaviour
             {
                 IncreaseScore(m_ScoreTable_Obj[mergeableSubObj[x]] * (mergeableSubObjCount[x] - 1), tileY + tileX * 6);
                 IncreaseGoldByObject(mergeableSubObj[x]);
-                CheckStageGoalObj((int)mergeableSubObj[x], mergeableSubObjCount[x] - 2, tileY + tileX * 6);
+                CheckStageGoalObj(mergeableSubObj[x], mergeableSubObjCount[x] - 2, tileY + tileX * 6);
             }
             else
             {
@@ -1210,19 +1208,19 @@ public class Main : MonoBehaviour
             y = forcePosition % 6;
         }
 
-        int doQuery;
+        int objType;
         if (forceType != 0)
         {
-            doQuery = forceType;
+            objType = forceType;
         }
         else
         {
-            doQuery = m_NextObjType;
+            objType = m_NextObjType;
         }
         m_TileTryingToPlace = y + x * 6;
 
         // 병합 기술자
-        if (doQuery == 33)
+        if (objType == 33)
         {
             int mergeResultType = 0;
             int candidateSize = 0;
@@ -1242,7 +1240,7 @@ public class Main : MonoBehaviour
 
             return false;
         }
-        else if (doQuery >= 1 && doQuery <= 32)
+        else if (objType >= 1 && objType <= 32)
         {
             int candidateCount = 0;
             int[] mergeCandidate = new int[8];
@@ -1251,7 +1249,7 @@ public class Main : MonoBehaviour
             {
                 int candidateSize = 0;
                 int[] checkCandidate = new int[8];
-                if (GetMergeCandidate(x, y, doQuery + i, ref candidateSize, ref checkCandidate))
+                if (GetMergeCandidate(x, y, objType + i, ref candidateSize, ref checkCandidate))
                 {
                     for (int a = 0; a < candidateSize; a++)
                     {
@@ -1328,7 +1326,7 @@ public class Main : MonoBehaviour
 
     private int ProcessExcavatorAction(int tileX, int tileY)
     {
-        if ((int)m_TileSet[tileY + tileX * 6].onTileObj >= 1 && (int)m_TileSet[tileY + tileX * 6].onTileObj <= 32)
+        if (m_TileSet[tileY + tileX * 6].onTileObj >= 1 && m_TileSet[tileY + tileX * 6].onTileObj <= 32)
         {
             m_ExcavaterPositionX = tileX;
             m_ExcavaterPositionY = tileY;
@@ -1340,7 +1338,7 @@ public class Main : MonoBehaviour
 
             return 3;
         }
-        else if (m_TileSet[tileY + tileX * 6].distrupterType == 0 && m_TileSet[tileY + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + tileX * 6].rabbit == 0)
+        else if (m_TileSet[tileY + tileX * 6].distrupterType == 0 && m_TileSet[tileY + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + tileX * 6].rabbit == RabbitDirectionInfo.NO_RABBIT)
         {
             return 4;
         }
@@ -1352,7 +1350,7 @@ public class Main : MonoBehaviour
 
     private void ProcessExcavator()
     {
-        if ((int)m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj >= 1 && (int)m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj <= 32)
+        if (m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj >= 1 && m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj <= 32)
         {
             bool adjoinedDistrupterCheck = false;
 
@@ -1397,8 +1395,8 @@ public class Main : MonoBehaviour
                 ProcessDistrupterAction();
             }
 
-            IncreaseScore(m_ScoreTable_Obj[(int)m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj] * -1, m_ExcavaterPositionY + m_ExcavaterPositionX * 6);
-            ClearObj(m_ExcavaterPositionY + m_ExcavaterPositionX * 6, (int)m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj);
+            IncreaseScore(m_ScoreTable_Obj[m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj] * -1, m_ExcavaterPositionY + m_ExcavaterPositionX * 6);
+            ClearObj(m_ExcavaterPositionY + m_ExcavaterPositionX * 6, m_TileSet[m_ExcavaterPositionY + m_ExcavaterPositionX * 6].onTileObj);
         }
     }
 
@@ -1420,7 +1418,7 @@ public class Main : MonoBehaviour
         {
             return 0;
         }
-        else if (m_TileSet[tileY + tileX * 6].rabbit != 0)
+        else if (m_TileSet[tileY + tileX * 6].rabbit != RabbitDirectionInfo.NO_RABBIT)
         {
             return 0;
         }
@@ -1431,18 +1429,18 @@ public class Main : MonoBehaviour
         else
         {
             // EnableCandidate Checker
-            bool isEnableCandidate = true;
+            bool isSurrounded = true;
 
-            if (tileX > 0 && (m_TileSet[tileY + (tileX - 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX - 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX - 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX - 1) * 6].rabbit == 0))
-                isEnableCandidate = false;
-            else if (tileY > 0 && (m_TileSet[tileY - 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY - 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY - 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY - 1 + tileX * 6].rabbit == 0))
-                isEnableCandidate = false;
-            else if (tileX < 5 && (m_TileSet[tileY + (tileX + 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX + 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX + 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX + 1) * 6].rabbit == 0))
-                isEnableCandidate = false;
-            else if (tileY < 5 && (m_TileSet[tileY + 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY + 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY + 1 + tileX * 6].rabbit == 0))
-                isEnableCandidate = false;
+            if (tileX > 0 && (m_TileSet[tileY + (tileX - 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX - 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX - 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX - 1) * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
+                isSurrounded = false;
+            else if (tileY > 0 && (m_TileSet[tileY - 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY - 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY - 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY - 1 + tileX * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
+                isSurrounded = false;
+            else if (tileX < 5 && (m_TileSet[tileY + (tileX + 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX + 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX + 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX + 1) * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
+                isSurrounded = false;
+            else if (tileY < 5 && (m_TileSet[tileY + 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY + 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY + 1 + tileX * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
+                isSurrounded = false;
 
-            if (isEnableCandidate)
+            if (isSurrounded)
             {
                 return 0;
             }
@@ -1461,22 +1459,22 @@ public class Main : MonoBehaviour
                 m_NextObjOnMap.sprite = null;
 
 
-                if (tileX > 0 && (m_TileSet[tileY + (tileX - 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX - 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX - 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX - 1) * 6].rabbit == 0))
+                if (tileX > 0 && (m_TileSet[tileY + (tileX - 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX - 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX - 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX - 1) * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
                 {
                     m_MagicMoveSelection[0].enabled = true;
                     m_MagicMoveSelection[0].transform.position = m_OnTile[tileY + (tileX - 1) * 6].transform.position;
                 }
-                if (tileY > 0 && (m_TileSet[tileY - 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY - 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY - 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY - 1 + tileX * 6].rabbit == 0))
+                if (tileY > 0 && (m_TileSet[tileY - 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY - 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY - 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY - 1 + tileX * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
                 {
                     m_MagicMoveSelection[1].enabled = true;
                     m_MagicMoveSelection[1].transform.position = m_OnTile[tileY - 1 + tileX * 6].transform.position;
                 }
-                if (tileX < 5 && (m_TileSet[tileY + (tileX + 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX + 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX + 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX + 1) * 6].rabbit == 0))
+                if (tileX < 5 && (m_TileSet[tileY + (tileX + 1) * 6].deactivatedTile == 0 && m_TileSet[tileY + (tileX + 1) * 6].distrupterType == 0 && m_TileSet[tileY + (tileX + 1) * 6].onTileObj == 0 && m_TileSet[tileY + (tileX + 1) * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
                 {
                     m_MagicMoveSelection[2].enabled = true;
                     m_MagicMoveSelection[2].transform.position = m_OnTile[tileY + (tileX + 1) * 6].transform.position;
                 }
-                if (tileY < 5 && (m_TileSet[tileY + 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY + 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY + 1 + tileX * 6].rabbit == 0))
+                if (tileY < 5 && (m_TileSet[tileY + 1 + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + 1 + tileX * 6].distrupterType == 0 && m_TileSet[tileY + 1 + tileX * 6].onTileObj == 0 && m_TileSet[tileY + 1 + tileX * 6].rabbit == RabbitDirectionInfo.NO_RABBIT))
                 {
                     m_MagicMoveSelection[3].enabled = true;
                     m_MagicMoveSelection[3].transform.position = m_OnTile[tileY + 1 + tileX * 6].transform.position;
@@ -1500,7 +1498,7 @@ public class Main : MonoBehaviour
             (tileX == m_MagicianPositionX && tileY == m_MagicianPositionY - 1) ||
             (tileX == m_MagicianPositionX && tileY == m_MagicianPositionY + 1))
         {
-            if (m_TileSet[tileY + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + tileX * 6].distrupterType == 0 && m_TileSet[tileY + tileX * 6].onTileObj == 0 && m_TileSet[tileY + tileX * 6].rabbit == 0)
+            if (m_TileSet[tileY + tileX * 6].deactivatedTile == 0 && m_TileSet[tileY + tileX * 6].distrupterType == 0 && m_TileSet[tileY + tileX * 6].onTileObj == 0 && m_TileSet[tileY + tileX * 6].rabbit == RabbitDirectionInfo.NO_RABBIT)
             {
                 SoundPlayer.GetInstance().PlayEffectInGame(Effect_InGame_ID.ACTION_MAGICIAN);
                 m_InGameUIMgr.GetQuestUI().RequestQuestCheck(QuestType.USEITEM_MAGICIAN, GetOnTileObjPosition(tileY + tileX * 6));
@@ -1512,7 +1510,7 @@ public class Main : MonoBehaviour
                 m_MagicianAnimator.SetTrigger("Action");
 
                 m_MagicDestination = tileY + tileX * 6;
-                SetSprMove(m_MagicianPositionY + m_MagicianPositionX * 6, m_MagicDestination, (int)m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj);
+                SetSprMove(m_MagicianPositionY + m_MagicianPositionX * 6, m_MagicDestination, m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj);
                 m_OnTile[m_MagicianPositionY + m_MagicianPositionX * 6].sprite = m_ObjSprite[0];
 
                 for (int i = 0; i < 4; i++)
@@ -1524,8 +1522,8 @@ public class Main : MonoBehaviour
     }
     private void ProcessMagicFinish()
     {
-        int originalObj = (int)m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj;
-        int specialObjChecker = (int)m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].specialObjChecker;
+        int originalObj = m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj;
+        int specialObjChecker = m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].specialObjChecker;
 
         m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].onTileObj = 0;
         m_TileSet[m_MagicianPositionY + m_MagicianPositionX * 6].specialObjChecker = 0;
@@ -1535,7 +1533,7 @@ public class Main : MonoBehaviour
         int placeResult = ProcessTilePlace(m_MagicDestination / 6, m_MagicDestination % 6, true, originalObj, specialObjChecker);
         if (placeResult == 1 || placeResult == 7 || placeResult == 3)
         {
-            if (m_StageObjective == 3)
+            if (m_StageObjective == (int)ObjectiveType.OBJTYPE_ESCAPERABBITS)
                 ProcessRabbitAction();
 
             if (CheckMissionSuccess() == false && CheckGameOver())
@@ -1560,19 +1558,19 @@ public class Main : MonoBehaviour
         int sameOneCounter = 0;
         int[] foundSameOnes = new int[8];
 
-        if (GetMergeCandidate(tileX, tileY, (int)m_TileSet[tileY + tileX * 6].onTileObj, ref sameOneCounter, ref foundSameOnes))
+        if (GetMergeCandidate(tileX, tileY, m_TileSet[tileY + tileX * 6].onTileObj, ref sameOneCounter, ref foundSameOnes))
         {
             m_TileSet[tileY + tileX * 6].onTileObj++;
 
-            ClearDevTile(tileY + tileX * 6, (int)m_TileSet[tileY + tileX * 6].onTileObj);
+            ClearDevTile(tileY + tileX * 6, m_TileSet[tileY + tileX * 6].onTileObj);
 
             p_IsDistrupterAffected = CheckDistrupterDecrease(tileY + tileX * 6, ref foundSameOnes, sameOneCounter);
 
             for (int i = 0; i < sameOneCounter; i++)
             {
                 // 합쳐지는 오브젝트가 제자리로 돌아가는 애니메이션을 붙인다.
-                SetSprMove(foundSameOnes[i], tileY + tileX * 6, (int)m_TileSet[foundSameOnes[i]].onTileObj);
-                ClearObj(foundSameOnes[i], (int)m_TileSet[tileY + tileX * 6].onTileObj);
+                SetSprMove(foundSameOnes[i], tileY + tileX * 6, m_TileSet[foundSameOnes[i]].onTileObj);
+                ClearObj(foundSameOnes[i], m_TileSet[tileY + tileX * 6].onTileObj);
             }
 
             // 스페셜 오브젝트 표시 처리
@@ -1591,7 +1589,7 @@ public class Main : MonoBehaviour
             }
 
             IncreaseScore(m_ScoreTable_Obj[m_TileSet[tileY + tileX * 6].onTileObj] * (sameOneCounter - 1), tileY + tileX * 6);
-            IncreaseGoldByObject((int)m_TileSet[tileY + tileX * 6].onTileObj);
+            IncreaseGoldByObject(m_TileSet[tileY + tileX * 6].onTileObj);
 
             return true;
         }
@@ -1605,7 +1603,7 @@ public class Main : MonoBehaviour
         int foundMerge = -1;
         int foundMergeMore = -1;
 
-        if (((int)m_TileSet[tileY + tileX * 6].onTileObj >= 8 && (int)m_TileSet[tileY + tileX * 6].onTileObj <= 16) || ((int)m_TileSet[tileY + tileX * 6].onTileObj >= 24 && (int)m_TileSet[tileY + tileX * 6].onTileObj <= 32))
+        if ((m_TileSet[tileY + tileX * 6].onTileObj >= 8 && m_TileSet[tileY + tileX * 6].onTileObj <= 16) || (m_TileSet[tileY + tileX * 6].onTileObj >= 24 && m_TileSet[tileY + tileX * 6].onTileObj <= 32))
         {
             // 최대치의 인간은 병합할 후보 대상을 찾지 않음
             return false;
@@ -1673,7 +1671,7 @@ public class Main : MonoBehaviour
 
         if (m_TileSet[p_Position].deactivatedTile != 0)
         {
-            m_OnTile[p_Position].sprite = m_DeactivatedSprite[(int)m_TileSet[p_Position].deactivatedTile];
+            m_OnTile[p_Position].sprite = m_DeactivatedSprite[m_TileSet[p_Position].deactivatedTile];
         }
         else if (m_TileSet[p_Position].distrupterType == 1)
         {
@@ -2054,12 +2052,12 @@ public class Main : MonoBehaviour
             return false;
         else if (m_TileSet[distrupterPosition].distrupterType == 1) // 사막화
         {
-            if ((int)m_TileSet[affecterPosition].onTileObj >= 1 && (int)m_TileSet[affecterPosition].onTileObj <= 16)
+            if (m_TileSet[affecterPosition].onTileObj >= 1 && m_TileSet[affecterPosition].onTileObj <= 16)
                 return true;
         }
         else if (m_TileSet[distrupterPosition].distrupterType == 2) // 침수화
         {
-            if ((int)m_TileSet[affecterPosition].onTileObj >= 17 && (int)m_TileSet[affecterPosition].onTileObj <= 32)
+            if (m_TileSet[affecterPosition].onTileObj >= 17 && m_TileSet[affecterPosition].onTileObj <= 32)
                 return true;
         }
         else // 그 외의 Distrupter
@@ -2073,7 +2071,7 @@ public class Main : MonoBehaviour
     // Distrupter 제거의 처리
     private void ProcessAffectedDistrupter(int distrupterPosition)
     {
-        IncreaseScore(m_ScoreTable_Distrupter[(int)m_TileSet[distrupterPosition].distrupterType], distrupterPosition);
+        IncreaseScore(m_ScoreTable_Distrupter[m_TileSet[distrupterPosition].distrupterType], distrupterPosition);
 
         // Effect
         if (m_TileSet[distrupterPosition].distrupterType == 1)
@@ -2130,7 +2128,7 @@ public class Main : MonoBehaviour
         {
             if (tileX == 0)
                 return -1;
-            else if ((int)m_TileSet[tileY + (tileX - 1) * 6].onTileObj == objType)
+            else if (m_TileSet[tileY + (tileX - 1) * 6].onTileObj == objType)
                 return tileY + (tileX - 1) * 6;
             else
                 return -1;
@@ -2139,7 +2137,7 @@ public class Main : MonoBehaviour
         {
             if (tileY == 5)
                 return -1;
-            else if ((int)m_TileSet[tileY + 1 + tileX * 6].onTileObj == objType)
+            else if (m_TileSet[tileY + 1 + tileX * 6].onTileObj == objType)
                 return tileY + 1 + tileX * 6;
             else
                 return -1;
@@ -2148,7 +2146,7 @@ public class Main : MonoBehaviour
         {
             if (tileX == 5)
                 return -1;
-            else if ((int)m_TileSet[tileY + (tileX + 1) * 6].onTileObj == objType)
+            else if (m_TileSet[tileY + (tileX + 1) * 6].onTileObj == objType)
                 return tileY + (tileX + 1) * 6;
             else
                 return -1;
@@ -2157,7 +2155,7 @@ public class Main : MonoBehaviour
         {
             if (tileY == 0)
                 return -1;
-            else if ((int)m_TileSet[tileY - 1 + tileX * 6].onTileObj == objType)
+            else if (m_TileSet[tileY - 1 + tileX * 6].onTileObj == objType)
                 return tileY - 1 + tileX * 6;
             else
                 return -1;
@@ -2172,14 +2170,14 @@ public class Main : MonoBehaviour
     {
         bool result = true;
 
-        if (m_StageObjective == 0)
+        if (m_StageObjective == (int)ObjectiveType.OBJTYPE_BUILDTILE)
         {
             if (m_GoalAchieved[0] < m_GoalObjNum[0] || m_GoalAchieved[1] < m_GoalObjNum[1] || m_GoalAchieved[2] < m_GoalObjNum[2] || m_GoalAchieved[3] < m_GoalObjNum[3])
             {
                 result = false;
             }
         }
-        else if (m_StageObjective == 1)
+        else if (m_StageObjective == (int)ObjectiveType.OBJTYPE_CLEARDEVTILE)
         {
             for (int i = 0; i < 36; i++)
             {
@@ -2190,7 +2188,7 @@ public class Main : MonoBehaviour
                 }
             }
         }
-        else if (m_StageObjective == 2)
+        else if (m_StageObjective == (int)ObjectiveType.OBJTYPE_CLEARDISTRUBTER)
         {
             for (int i = 0; i < 36; i++)
             {
@@ -2201,11 +2199,11 @@ public class Main : MonoBehaviour
                 }
             }
         }
-        else if (m_StageObjective == 3)
+        else if (m_StageObjective == (int)ObjectiveType.OBJTYPE_ESCAPERABBITS)
         {
             for (int i = 0; i < 36; i++)
             {
-                if (m_TileSet[i].rabbit != 0)
+                if (m_TileSet[i].rabbit != RabbitDirectionInfo.NO_RABBIT)
                 {
                     result = false;
                     break;
@@ -2269,9 +2267,9 @@ public class Main : MonoBehaviour
             for (int i = 0; i < 36; i++)
             {
                 int tile = 0;
-                tile = (i % 6) * 6 + (5 - (int) (i / 6));
+                tile = (i % 6) * 6 + (5 - i / 6);
 
-                if (m_TileSet[tile].deactivatedTile == 0 && m_TileSet[tile].onTileObj == 0 && m_TileSet[tile].distrupterType == 0 && m_TileSet[tile].rabbit == 0)
+                if (m_TileSet[tile].deactivatedTile == 0 && m_TileSet[tile].onTileObj == 0 && m_TileSet[tile].distrupterType == 0 && m_TileSet[tile].rabbit == RabbitDirectionInfo.NO_RABBIT)
                 {
                     // 생존 조건 확인 : 상하좌우 중 가장 높은 오브젝트 찾기
                     int ceremonyObj = 1;
@@ -2414,9 +2412,9 @@ public class Main : MonoBehaviour
         for (int i = 0; i < 36; i++)
         {
             int tile = 0;
-            tile = (i % 6) * 6 + (5 - (int)(i / 6));
+            tile = (i % 6) * 6 + (5 - i / 6);
 
-            if (m_TileSet[tile].deactivatedTile == 0 && m_TileSet[tile].onTileObj == 0 && m_TileSet[tile].distrupterType == 0 && m_TileSet[tile].rabbit == 0)
+            if (m_TileSet[tile].deactivatedTile == 0 && m_TileSet[tile].onTileObj == 0 && m_TileSet[tile].distrupterType == 0 && m_TileSet[tile].rabbit == RabbitDirectionInfo.NO_RABBIT)
             {
                 // 생성 조건 확인 : 상하좌우 오브젝트를 확인하여 생성 condition 잡기
                 int ceremonyObj = 1;
@@ -2691,7 +2689,7 @@ public class Main : MonoBehaviour
 
         for (int i = 0; i < 36; i++)
         {
-            if (m_TileSet[i].onTileObj == 0 && m_TileSet[i].distrupterType == 0 && m_TileSet[i].deactivatedTile == 0 && m_TileSet[i].rabbit == 0)
+            if (m_TileSet[i].onTileObj == 0 && m_TileSet[i].distrupterType == 0 && m_TileSet[i].deactivatedTile == 0 && m_TileSet[i].rabbit == RabbitDirectionInfo.NO_RABBIT)
             {
                 isEmptyTileFound = true;
             }
@@ -2764,7 +2762,7 @@ public class Main : MonoBehaviour
         m_InGameUIMgr.SetInGamePlayInstance(this);
         m_InGameUIMgr.ClearStarGauge();
 
-        if (stg.stageObjective == 0)
+        if (stg.stageObjective == (int)ObjectiveType.OBJTYPE_BUILDTILE)
         {
             int[] goalObjToUI = new int[8];
             for (int i = 0; i < 4; i++)
@@ -2775,12 +2773,12 @@ public class Main : MonoBehaviour
 
             m_InGameUIMgr.SetStageObjective_Obj(goalObjToUI);
         }
-        else if (stg.stageObjective == 3)
+        else if (stg.stageObjective == (int)ObjectiveType.OBJTYPE_ESCAPERABBITS)
         {
             int rabbitCount = 0;
             for (int i = 0; i < 36; i++)
             {
-                if (m_TileSet[i].rabbit != 0)
+                if (m_TileSet[i].rabbit != RabbitDirectionInfo.NO_RABBIT)
                     rabbitCount++;
             }
             for (int i = 0; i < 12; i++)
@@ -2938,7 +2936,7 @@ public class Main : MonoBehaviour
         // 토끼 위치 갱신
         for (int i = 0; i < 36; i++)
         {
-            if (m_TileSet[i].rabbit != 0)
+            if (m_TileSet[i].rabbit != RabbitDirectionInfo.NO_RABBIT)
             {
                 Rabbit rb = m_RabbitManager.GetNewRabbit(m_TileSet[i].rabbit, i);
                 m_List_WorkingRabbits.Add(rb);
@@ -2984,7 +2982,7 @@ public class Main : MonoBehaviour
 
     private void ProcessDistrupterAction()
     {
-        float distrupter = (float)UnityEngine.Random.value;
+        float distrupter = UnityEngine.Random.value;
         Debug.Log("[TWLog] ProcessDistrupterAction(), RV : " + distrupter + ", (No:" + m_Prob_DistrupterAction[0] + ", LvUp:" + m_Prob_DistrupterAction[1] + ", Mv:" + m_Prob_DistrupterAction[2] + ")");
 
         if (distrupter < m_Prob_DistrupterAction[0])
@@ -3032,7 +3030,7 @@ public class Main : MonoBehaviour
                     {
                         if (i / 6 != 0) // top
                         {
-                            if (m_TileSet[i - 6].distrupterType == 0 && m_TileSet[i - 6].onTileObj == 0 && m_TileSet[i - 6].deactivatedTile == 0 && m_TileSet[i - 6].rabbit == 0)
+                            if (m_TileSet[i - 6].distrupterType == 0 && m_TileSet[i - 6].onTileObj == 0 && m_TileSet[i - 6].deactivatedTile == 0 && m_TileSet[i - 6].rabbit == RabbitDirectionInfo.NO_RABBIT)
                             {
                                 candidateFrom[candidateAmount] = i;
                                 candidateTo[candidateAmount] = i - 6;
@@ -3041,7 +3039,7 @@ public class Main : MonoBehaviour
                         }
                         if (i % 6 != 0) // left
                         {
-                            if (m_TileSet[i - 1].distrupterType == 0 && m_TileSet[i - 1].onTileObj == 0 && m_TileSet[i - 1].deactivatedTile == 0 && m_TileSet[i - 1].rabbit == 0)
+                            if (m_TileSet[i - 1].distrupterType == 0 && m_TileSet[i - 1].onTileObj == 0 && m_TileSet[i - 1].deactivatedTile == 0 && m_TileSet[i - 1].rabbit == RabbitDirectionInfo.NO_RABBIT)
                             {
                                 candidateFrom[candidateAmount] = i;
                                 candidateTo[candidateAmount] = i - 1;
@@ -3050,7 +3048,7 @@ public class Main : MonoBehaviour
                         }
                         if (i / 6 != 5) // bottom
                         {
-                            if (m_TileSet[i + 6].distrupterType == 0 && m_TileSet[i + 6].onTileObj == 0 && m_TileSet[i + 6].deactivatedTile == 0 && m_TileSet[i + 6].rabbit == 0)
+                            if (m_TileSet[i + 6].distrupterType == 0 && m_TileSet[i + 6].onTileObj == 0 && m_TileSet[i + 6].deactivatedTile == 0 && m_TileSet[i + 6].rabbit == RabbitDirectionInfo.NO_RABBIT)
                             {
                                 candidateFrom[candidateAmount] = i;
                                 candidateTo[candidateAmount] = i + 6;
@@ -3059,7 +3057,7 @@ public class Main : MonoBehaviour
                         }
                         if (i % 6 != 5) // right
                         {
-                            if (m_TileSet[i + 1].distrupterType == 0 && m_TileSet[i + 1].onTileObj == 0 && m_TileSet[i + 1].deactivatedTile == 0 && m_TileSet[i + 1].rabbit == 0)
+                            if (m_TileSet[i + 1].distrupterType == 0 && m_TileSet[i + 1].onTileObj == 0 && m_TileSet[i + 1].deactivatedTile == 0 && m_TileSet[i + 1].rabbit == RabbitDirectionInfo.NO_RABBIT)
                             {
                                 candidateFrom[candidateAmount] = i;
                                 candidateTo[candidateAmount] = i + 1;
@@ -3187,10 +3185,10 @@ public class Main : MonoBehaviour
 
             float multiX = 0.0f;
             float multiY = 0.0f;
-            float sourceX = (float)m_ObjSprite[m_Svud_NextOfNextObjType].rect.width;
-            float sourceY = (float)m_ObjSprite[m_Svud_NextOfNextObjType].rect.height;
-            float destX = (float)m_NextOfNextObj.rectTransform.rect.width;
-            float destY = (float)m_NextOfNextObj.rectTransform.rect.height;
+            float sourceX = m_ObjSprite[m_Svud_NextOfNextObjType].rect.width;
+            float sourceY = m_ObjSprite[m_Svud_NextOfNextObjType].rect.height;
+            float destX = m_NextOfNextObj.rectTransform.rect.width;
+            float destY = m_NextOfNextObj.rectTransform.rect.height;
             GetNextObjMulti(ref multiX, ref multiY, sourceX, sourceY, destX, destY);
 
             Vector3 multi = new Vector3(multiX, multiY, 1f);
@@ -3207,10 +3205,10 @@ public class Main : MonoBehaviour
 
         float multiX = 0.0f;
         float multiY = 0.0f;
-        float sourceX = (float)m_ObjSprite[p_ObjType].rect.width;
-        float sourceY = (float)m_ObjSprite[p_ObjType].rect.height;
-        float destX = (float)m_NextObj.rectTransform.rect.width;
-        float destY = (float)m_NextObj.rectTransform.rect.height;
+        float sourceX = m_ObjSprite[p_ObjType].rect.width;
+        float sourceY = m_ObjSprite[p_ObjType].rect.height;
+        float destX = m_NextObj.rectTransform.rect.width;
+        float destY = m_NextObj.rectTransform.rect.height;
         GetNextObjMulti(ref multiX, ref multiY, sourceX, sourceY, destX, destY);
 
         Vector3 multi = new Vector3(multiX, multiY, 1f);
@@ -3498,7 +3496,6 @@ public class Main : MonoBehaviour
     // 튜토리얼 패널 열기
     private void ShowPnlTutorial()
     {
-        Vector3 focusPosition = this.gameObject.transform.position;
         int[] turnAndTutorialCode = { m_TutorialCode, m_NumOfTurn };
 
         m_InGameUIMgr.OpenPnlTutorial(turnAndTutorialCode);

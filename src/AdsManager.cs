@@ -544,8 +544,7 @@ public class AdsManager : MonoBehaviour
 		}
 
 		if (ShowRewardAdsTime < DateTime.Now) {
-			bool IsLoaded = IsLoadedRewaredBasedAds;
-			if (IsLoaded) {
+			if (IsLoadedRewaredBasedAds) {
 				return true;
 			} else {
 				RequestAdMobRewardBasedVideo(false);
@@ -568,8 +567,7 @@ public class AdsManager : MonoBehaviour
 		}
 
 		if (ShowInfinityModeRewardAdsTime < DateTime.Now) {
-			bool IsLoaded = IsLoadedRewaredBasedAds;
-			if (IsLoaded) {
+			if (IsLoadedRewaredBasedAds) {
 				return true;
 			} else {
 				RequestAdMobRewardBasedVideo(false);

@@ -441,12 +441,12 @@ public class InGameShopMgr : MonoBehaviour {
 		m_Panel_NextOfNextBack.SetActive (p_IsActive);
 
 		// 다음다음 단계에서 넘어가는 오브젝트가 뭔지 보여주기 위한 UI의 크기 조정.
-		Vector2 __tmp = m_Img_NextObjsBack.rectTransform.offsetMax;
+		Vector2 l_OffsetMax = m_Img_NextObjsBack.rectTransform.offsetMax;
 		if (p_IsActive)
-			__tmp.x = m_ImgNOB_OrgOffsetMin.x + 312f;
+			l_OffsetMax.x = m_ImgNOB_OrgOffsetMin.x + 312f;
 		else
-			__tmp.x = m_ImgNOB_OrgOffsetMin.x + 200f;
-		m_Img_NextObjsBack.rectTransform.offsetMax = __tmp;
+			l_OffsetMax.x = m_ImgNOB_OrgOffsetMin.x + 200f;
+		m_Img_NextObjsBack.rectTransform.offsetMax = l_OffsetMax;
 	}
 	#endregion
 }

@@ -174,9 +174,9 @@ public class InGameUIMgr : MonoBehaviour
 
     private void CheckStarAnimation()
     {
-        float temp = m_Img_StarGauge.rectTransform.sizeDelta.x;
+        float l_GaugeWidth = m_Img_StarGauge.rectTransform.sizeDelta.x;
 
-        if (temp < 69.5f)
+        if (l_GaugeWidth < 69.5f)
         {
             m_Img_Star[0].color = new Color(0.4f, 0.4f, 0.4f);
             m_Img_StarIndicator[0].color = new Color(0.4f, 0.4f, 0.4f);
@@ -192,7 +192,7 @@ public class InGameUIMgr : MonoBehaviour
             m_Img_StarIndicator[0].color = new Color(1f, 1f, 1f);
         }
 
-        if (temp < 129.5f)
+        if (l_GaugeWidth < 129.5f)
         {
             m_Img_Star[1].color = new Color(0.4f, 0.4f, 0.4f);
             m_Img_StarIndicator[1].color = new Color(0.4f, 0.4f, 0.4f);
@@ -208,7 +208,7 @@ public class InGameUIMgr : MonoBehaviour
             m_Img_StarIndicator[1].color = new Color(1f, 1f, 1f);
         }
 
-        if (temp < 189.5f)
+        if (l_GaugeWidth < 189.5f)
         {
             m_Img_Star[2].color = new Color(0.4f, 0.4f, 0.4f);
             m_Img_StarIndicator[2].color = new Color(0.4f, 0.4f, 0.4f);
@@ -308,7 +308,7 @@ public class InGameUIMgr : MonoBehaviour
     {
         if (p_CallBackSerial == 1)
         {
-            ClearPanelClosed(0);
+            ClearPanelClosed((int)ResultCloseChoice.BACKTO_MENU);
         }
         else if (p_CallBackSerial == 2)
         {
@@ -335,7 +335,7 @@ public class InGameUIMgr : MonoBehaviour
         m_Panel_Clear.SetActive(false);
         m_Panel_Shade.SetActive(false);
 
-        if (p_CloseType == 0) // To Main Menu
+        if (p_CloseType == (int)ResultCloseChoice.BACKTO_MENU) // To Main Menu
         {
             AdsManager.GetInstance().CloseBannerAds();
 
@@ -346,7 +346,7 @@ public class InGameUIMgr : MonoBehaviour
             RefreshGold();
             m_InGamePlay.GoToNextStage();
         }
-        else if (p_CloseType == 1) // Retry
+        else if (p_CloseType == (int)ResultCloseChoice.RETRY_STAGE) // Retry
         {
             RefreshGold();
             m_InGamePlay.RetryStage();
@@ -357,11 +357,11 @@ public class InGameUIMgr : MonoBehaviour
     {
         m_Panel_GameOver.SetActive(false);
 
-        if (p_CloseType == 0) // To Main Menu
+        if (p_CloseType == (int)ResultCloseChoice.BACKTO_MENU) // To Main Menu
         {
             SceneManager.LoadScene("MainMenu");
         }
-        else if (p_CloseType == 1) // Retry
+        else if (p_CloseType == (int)ResultCloseChoice.RETRY_STAGE) // Retry
         {
             m_InGamePlay.RetryStage();
         }
@@ -384,12 +384,12 @@ public class InGameUIMgr : MonoBehaviour
         m_Objective_Obj.SetActive(false);
         m_Text_Objective_TextOnly.gameObject.SetActive(true);
 
-        if (p_ObjectiveType == 1) // 목표가 autotile 클리어
+        if (p_ObjectiveType == (int)ObjectiveType.OBJTYPE_CLEARDEVTILE) // 목표가 autotile 클리어
         {
             m_Text_Objective_TextOnly.text = LocalizationMgr.GetInstance().GetLocalizedText("InGameUI_ObjectiveExplain_ClearDevTile");
             m_Btn_ShowTile.SetActive(true);
         }
-        else if (p_ObjectiveType == 2) // 목표가 방해물 클리어
+        else if (p_ObjectiveType == (int)ObjectiveType.OBJTYPE_CLEARDISTRUBTER) // 목표가 방해물 클리어
         {
             m_Text_Objective_TextOnly.text = LocalizationMgr.GetInstance().GetLocalizedText("InGameUI_ObjectiveExplain_ClearAllDistrupter");
             m_Btn_ShowTile.SetActive(false);
@@ -415,7 +415,7 @@ public class InGameUIMgr : MonoBehaviour
                 m_Objective_ObjArr[i].GetComponentInChildren<Image>().sprite = m_InGamePlay.GetObjSprite(p_Param[i * 2]);
 
                 Vector3 l_resizeVec = new Vector3(1.0f, 1.0f, 1.0f);
-                l_resizeVec.y = (float)(m_InGamePlay.GetObjSprite(p_Param[i * 2]).rect.height) / (float)(m_InGamePlay.GetObjSprite(p_Param[i * 2]).rect.width);
+                l_resizeVec.y = m_InGamePlay.GetObjSprite(p_Param[i * 2]).rect.height / m_InGamePlay.GetObjSprite(p_Param[i * 2]).rect.width;
                 m_Objective_ObjArr[i].GetComponentInChildren<Image>().transform.localScale = l_resizeVec;
 
                 m_Objective_ObjArr[i].GetComponentInChildren<Text>().text = "X " + p_Param[i * 2 + 1];
@@ -430,7 +430,7 @@ public class InGameUIMgr : MonoBehaviour
             }
         }
 
-        m_Panel_ObjectiveNotice.GetComponentInChildren<PanelObjectiveNotice>().Open(0, p_Param, m_InGamePlay);
+        m_Panel_ObjectiveNotice.GetComponentInChildren<PanelObjectiveNotice>().Open((int)ObjectiveType.OBJTYPE_BUILDTILE, p_Param, m_InGamePlay);
     }
 
     // 오브젝트를 목표로 하는 스테이지의 경우 (버니 목표면)
@@ -447,7 +447,7 @@ public class InGameUIMgr : MonoBehaviour
         m_Objective_ObjArr[0].GetComponentInChildren<Image>().sprite = m_InGamePlay.GetObjSprite(36);
 
         Vector3 l_resizeVec = new Vector3(1.0f, 1.0f, 1.0f);
-        l_resizeVec.y = (float)(m_InGamePlay.GetObjSprite(36).rect.height) / (float)(m_InGamePlay.GetObjSprite(36).rect.width);
+        l_resizeVec.y = m_InGamePlay.GetObjSprite(36).rect.height / m_InGamePlay.GetObjSprite(36).rect.width;
         m_Objective_ObjArr[0].GetComponentInChildren<Image>().transform.localScale = l_resizeVec;
 
 
@@ -462,7 +462,7 @@ public class InGameUIMgr : MonoBehaviour
         int[] l_Param = new int[1];
         l_Param[0] = m_NumOfRabbitLeft;
 
-        m_Panel_ObjectiveNotice.GetComponentInChildren<PanelObjectiveNotice>().Open(3, l_Param, m_InGamePlay);
+        m_Panel_ObjectiveNotice.GetComponentInChildren<PanelObjectiveNotice>().Open((int)ObjectiveType.OBJTYPE_ESCAPERABBITS, l_Param, m_InGamePlay);
     }
 
     // 타겟 오브젝트의 목표치 갱신

@@ -60,7 +60,6 @@ public class AssetBundleManager : MonoBehaviour {
     public bool LoadAssetBundle(string p_BundleName)
     {
 		FileStream p_FileReader = null;
-		string test_str = XMLManager.PathForExternalFile(assetBundleDirectory);
         try {
             // Opening the file only checks that it exists and can be read. If it fails, the error
             // is logged, p_FileReader stays null and the method returns false.

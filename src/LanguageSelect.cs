@@ -28,8 +28,7 @@ public class LanguageSelect : MonoBehaviour {
 				CheckIcon.SetActive(true);
 			}
 			LanguageText.text = LanguageStr[i];
-            string TextStr = LanguageText.text;
-            if (TextStr.Length > 11)
+            if (LanguageText.text.Length > 11)
             {
                 LanguageText.fontSize = 17;
             }

@@ -124,7 +124,7 @@ public class MissionBtn : MonoBehaviour
     {
         // The menu is found by object name on every click, so the director object must be named
         // _Director.
-        GameObject Player = GameObject.Find("_Director");
-        Player.GetComponent<MainMenu>().OnMissionSelected(ID);
+        GameObject director = GameObject.Find("_Director");
+        director.GetComponent<MainMenu>().OnMissionSelected(ID);
     }
 }

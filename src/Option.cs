@@ -119,9 +119,9 @@ public class Option : MonoBehaviour {
     {
         SoundPlayer.GetInstance().PlayEffectUI(Effect_UI_ID.BUTTON_CLICK, 0.0f);
         string sendMail = "support@mail.example";
-        string temp1 = "TripleWorld CS";
+        string subject = "TripleWorld CS";
         // Opens the device mail app with a fixed recipient and subject.
-        Application.OpenURL("mailto:" + sendMail + "?subject=" + temp1);
+        Application.OpenURL("mailto:" + sendMail + "?subject=" + subject);
     }
 
     public void OnReview()

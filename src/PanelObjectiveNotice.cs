@@ -201,7 +201,7 @@ public class PanelObjectiveNotice : MonoBehaviour
 			m_Objective[0].GetComponentInChildren<Text>().text = "X " + p_Param[0];
 			SetObjSprite(0, 36, p_InGamePlay);
 
-			for (int i = 1 ; i < 4 ; ++i)
+			for (int i = 1 ; i < (int)PanelObjective.PanelObject.ALL ; ++i)
 			{
 				m_Objective[i].SetActive(false);
 			}

@@ -186,14 +186,14 @@ public class Panel_Clear : MonoBehaviour
 	public void OnClickMenu()
 	{
 		SoundPlayer.GetInstance().PlayEffectUI(Effect_UI_ID.BUTTON_CLICK); 
-		m_ResultCloseChoice = 0;
+		m_ResultCloseChoice = (int)ResultCloseChoice.BACKTO_MENU;
 		Close();
 	}
 
 	public void OnClickRetry()
 	{
 		SoundPlayer.GetInstance().PlayEffectUI(Effect_UI_ID.BUTTON_CLICK);
-		m_ResultCloseChoice = 1;
+		m_ResultCloseChoice = (int)ResultCloseChoice.RETRY_STAGE;
 		Close();
 	}
 

@@ -76,12 +76,12 @@ public class Pnl_ObjEvoHelper : MonoBehaviour
 		v2Offset_Min.x = -1 * width / 2f;
 		v2Offset_Max.x = width / 2f;
 
-		float g_nPanelEvoHelperXPos = ((RectTransform)gameObject.transform).anchoredPosition.x;
+		float fPanelXPos = ((RectTransform)gameObject.transform).anchoredPosition.x;
 		float diffX = 0f;
 		// Keeps the right edge at or below 340. With anchored x 200 and width 226 the edge is 313,
 		// so there is no shift; at x 260 the edge is 373 and everything moves 33 left.
-		if (g_nPanelEvoHelperXPos + v2Offset_Max.x > 340f)
-			diffX = g_nPanelEvoHelperXPos + v2Offset_Max.x - 340f;
+		if (fPanelXPos + v2Offset_Max.x > 340f)
+			diffX = fPanelXPos + v2Offset_Max.x - 340f;
 
 		v2Offset_Min.x -= diffX;
 		v2Offset_Max.x -= diffX;

@@ -390,9 +390,8 @@ public class QuestUI : MonoBehaviour {
 			int PlayTime = QuestManager.GetInstance().GetTimePassLeft();
 			m_Text_QuestGauge.text = "" + (PlayTime / 60) + ":" + (PlayTime % 60).ToString("00");
 		}
-		Vector2 Temp = new Vector2(m_Img_QuestGauge_OrgW * QuestManager.GetInstance().GetCurrentGoalRatio(),
+		m_Img_QuestGauge.rectTransform.sizeDelta = new Vector2(m_Img_QuestGauge_OrgW * QuestManager.GetInstance().GetCurrentGoalRatio(),
 		                           m_Img_QuestGauge.rectTransform.rect.height);
-		m_Img_QuestGauge.rectTransform.sizeDelta = Temp;
 	}
 
 	// 이미지 비율에 맞게 UI 스케일 조정
@@ -427,8 +426,7 @@ public class QuestUI : MonoBehaviour {
 			}
 		}
 
-		Vector3 Temp = new Vector3(ScaleX, ScaleY, 1.0f);
-		p_Image.transform.localScale = Temp;
+		p_Image.transform.localScale = new Vector3(ScaleX, ScaleY, 1.0f);
 	}
 
 	public void OnButtonQuestHelp() {

@@ -90,7 +90,7 @@ public class StartUI : MonoBehaviour {
 		Debug.Log("[TWLog] Version file requested.");
 		if (!Directory.Exists(m_VersionDir)) 
 		{
-			DirectoryInfo dir = Directory.CreateDirectory(m_VersionDir);
+			Directory.CreateDirectory(m_VersionDir);
 		}
 
 

@@ -24,8 +24,6 @@ public class TermsConfrimPanel : MonoBehaviour {
 	{
 		yield return 0;
 
-		UserInfo info = UserInfoManager.GetInstance ().GetUserInfo ();
-
 		m_ScrollPrivacyStatement.verticalNormalizedPosition = 1;
 		m_ScrollTermOfUse.verticalNormalizedPosition = 1;
 		

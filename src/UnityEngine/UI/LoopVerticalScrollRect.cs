@@ -43,10 +43,10 @@ namespace UnityEngine.UI
 			base.Awake();
 
             directionSign = -1;
-            GridLayoutGroup layout1 = content.GetComponent<GridLayoutGroup> ();
+            GridLayoutGroup layout = content.GetComponent<GridLayoutGroup> ();
             // Only a fixed column count is accepted for a grid layout. Any other constraint logs
             // an error, but setup still goes on.
-            if (layout1 != null && layout1.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
+            if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedColumnCount)
             {
                 Debug.LogError("[LoopHorizontalScrollRect] unsupported GridLayoutGroup constraint");
             }
